@@ -1,0 +1,63 @@
+using UnityEngine;
+
+/// <summary>
+/// Tracks which car parts touch this trigger, matched by object name.
+/// </summary>
+public class GroundCollision : MonoBehaviour
+{
+    public bool WheelLIsGrounded { get { return m_WheelLIsGrounded; } set { m_WheelLIsGrounded = value; } }
+    public bool WheelRIsGrounded { get { return m_WheelRIsGrounded; } set { m_WheelRIsGrounded = value; } }
+    public bool CarIsGrounded { get { return m_CarIsGrounded; } set { m_CarIsGrounded = value; } }
+
+    private bool m_WheelLIsGrounded;
+    private bool m_WheelRIsGrounded;
+    private bool m_CarIsGrounded;
+
+    /// <summary>
+    /// Stay re-sets the flags on every physics step while contact lasts.
+    /// </summary>
+    public void OnTriggerStay2D(Collider2D other)
+    {
+        string s1 = other.gameObject.name;
+
+        if (s1 == "Drive_Wheel")
+        {
+            m_WheelLIsGrounded = true;
+        }
+        if (s1 == "Wheel_1")
+        {
+            m_WheelRIsGrounded = true;
+        }
+        if (s1 == "Collider")
+        {
+            m_CarIsGrounded = true;
+        }
+
+
+
+    }
+    /// <summary>
+    /// Leaving clears the flag. If another trigger is still touched, its Stay sets the flag again
+    /// on the next step.
+    /// </summary>
+    public void OnTriggerExit2D(Collider2D other)
+    {
+
+        string s2 = other.gameObject.name;
+
+        if (s2 == "Drive_Wheel")
+        {
+            m_WheelLIsGrounded = false;
+        }
+        if (s2 == "Wheel_1")
+        {
+            m_WheelRIsGrounded = false;
+        }
+        if (s2 == "Collider")
+        {
+            m_CarIsGrounded = false;
+        }
+
+    }
+
+}

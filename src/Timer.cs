@@ -1,0 +1,123 @@
+using UnityEngine;
+using System.IO;
+using System;
+using System.Collections;
+using System.Net;
+using System.Text;
+
+public class Timer : Singleton<Timer>
+{
+    private long m_GameTime;
+    private long tpmeTime;
+	
+	public long GameTime
+	{
+		get { return m_GameTime; }
+	}
+
+	protected override void Awake ()
+	{
+		base.Awake ();
+		// Blocking request. On a network failure or an unexpected reply, this throws and the rest
+		// of Awake does not run.
+		m_GameTime = GetRegisterNetworkTime();
+		//计算当前时间和上次記录时间相差多少天，超过一天或签到满七次时重置签到次数
+		if (m_GameTime >= long.Parse(Saver.GetUpdateTime()))
+		{
+			long cha = m_GameTime - long.Parse(Saver.GetUpdateTime());
+			// Whole days past the stored boundary. For example, cha = 90000 gives num = 1.
+			long num = cha / 24 /60 / 60;
+			if (num > 0 || Saver.GetSignIn() == 7)
+			{
+				Saver.SetSignIn(0);
+			}
+
+            //能够签到
+            Saver.SetSignIsTime("true");
+            //游戏天数+1
+            Saver.SetGameDays(Saver.GetGameDays() + 1);
+			// Moves the boundary forward by num+1 days, keeping its time of day and putting it
+			// after now. For example, boundary B with now B+90000 gives a new boundary of
+			// B+172800.
+			Saver.SetUpdateTime((long.Parse(Saver.GetUpdateTime()) + 60 * 60 * 24 * (num + 1)).ToString());
+		}
+		StartCoroutine(RegisterTime());
+
+        PlayerPrefs.SetInt("RunGameNum", PlayerPrefs.GetInt("RunGameNum", 0) + 1);
+        if (Saver.GetIsFirstRun() == "true")
+        {
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                tpmeTime = Saver.GetNowTime();
+            }
+            else
+            {
+                tpmeTime = m_GameTime;
+            }
+            // The gift unlocks 24 hours (86400 s) after the first-run time.
+            PlayerPrefs.SetString("giftCountDown", (tpmeTime + 86400).ToString());
+        }
+        if(m_GameTime >= long.Parse(PlayerPrefs.GetString("giftCountDown")))
+        {
+            PlayerPrefs.SetInt("GetGift3", 3);
+        }
+	}
+
+    /*
+     * 连接远程服务器获取网络时间(香港天文台报时)
+     * 返回系统当前时间，如：1334973939
+     */    
+    public long GetRegisterNetworkTime()   
+    {
+        string url = "https://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=2";
+
+        string str = this.GetWebClient(url);        
+        // The reply must contain '=' followed by at least 10 digits of Unix seconds.
+        string[] chip1 = str.Split('=');  
+        if (chip1.Length < 2 || chip1[1].Length < 10)
+        {
+            throw new FormatException("Unexpected time service response.");
+        }
+        string time = chip1[1].Substring(0,10);
+        long seconds;
+        if (!long.TryParse(time, System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+        {
+            throw new FormatException("Unexpected time service response.");
+        }
+        return seconds;
+    }
+	
+	private string GetWebClient(string url)    
+    {
+		string htmlCode = string.Empty;
+		WebClient myWebClent = new WebClient();  
+		Stream myStream = myWebClent.OpenRead(url);  
+		StreamReader sr = new StreamReader(myStream, Encoding.GetEncoding("utf-8"));  
+		htmlCode = sr.ReadToEnd();  
+		myStream.Close();  
+		return htmlCode;
+    }
+	
+	private IEnumerator RegisterTime()
+	{
+		while(true)
+		{
+			// WaitForSeconds uses scaled time, so this count follows Time.timeScale and stops
+			// while it is 0.
+			m_GameTime ++;
+			yield return new WaitForSeconds(1f);
+		}
+	}
+
+    /*
+     * 数字变化计数器
+     */
+    private IEnumerator StarDynamicNum(float waitTime)
+    {
+        float start = Time.realtimeSinceStartup;
+        while (Time.realtimeSinceStartup < start + waitTime)
+        {
+            yield return null;
+        }
+    }
+}
