@@ -178,23 +178,23 @@ public class GameModel : Model
             Saver.SetAchieveProgress(0, m_LevelProgress + 1);
             Saver.SetAchieveProgress(2, m_MapProgress + 1);
             // 11, 23, 35, 47 and 59 are the last level of each of the five 12-level maps. Clearing
-            // one sets LoadScene to the map and leaves BackScene unchanged.
+            // one sets BackScene to the map, so the menu opens the map screen.
             switch (m_LevelProgress)
             {
                 case 11:
-                    PlayerPrefs.SetString("LoadScene", "Map");
+                    PlayerPrefs.SetString("BackScene", "Map");
                     break;
                 case 23:
-                    PlayerPrefs.SetString("LoadScene", "Map");
+                    PlayerPrefs.SetString("BackScene", "Map");
                     break;
                 case 35:
-                    PlayerPrefs.SetString("LoadScene", "Map");
+                    PlayerPrefs.SetString("BackScene", "Map");
                     break;
                 case 47:
-                    PlayerPrefs.SetString("LoadScene", "Map");
+                    PlayerPrefs.SetString("BackScene", "Map");
                     break;
                 case 59:
-                    PlayerPrefs.SetString("LoadScene", "Map");
+                    PlayerPrefs.SetString("BackScene", "Map");
                     break;
                 default:
                     // The return screen depends on whether the selected car's CarLvFull value is

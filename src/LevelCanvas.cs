@@ -464,6 +464,8 @@ public class LevelCanvas : View
 
     private void Resurgence()
     {
+        // Only the first death offers a revive; the next one ends the level.
+        IsFirstResurgence = false;
         resurgencePlane.SetActive(false);
         Debug.Log("------------------ is Resurgence");
         // The wreck's position is read before it is destroyed. The new car drops in 8 units above

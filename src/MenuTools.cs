@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Game;
-using SimpleJSON;
 using UnityEngine.Events;
 
 public class MenuTools : View 
@@ -55,7 +53,7 @@ public class MenuTools : View
     public void ChooseLevel()
     {
         Debug.Log("----------------Start Game");
-		Game.Singleton<Game>.Instance.Sound.PlayEffect("button");
+		Singleton<Game>.Instance.Sound.PlayEffect("button");
         LevelStartArgs args = new LevelStartArgs();
         args.LevelIndex = Saver.GetSelect("LevelSelect");
         SendEvent(Consts.E_StartLevel, args);
@@ -64,13 +62,13 @@ public class MenuTools : View
 
     public void MapGoBack()
     {
-		Game.Singleton<Game>.Instance.Sound.PlayEffect("button");
-		Game.Singleton<Game>.Instance.LoadScene(1);
+		Singleton<Game>.Instance.Sound.PlayEffect("button");
+		Singleton<Game>.Instance.LoadScene(1);
     }
 
     public void GetShoping(string str)
     {
-		Game.Singleton<Game>.Instance.Sound.PlayEffect("button");
+		Singleton<Game>.Instance.Sound.PlayEffect("button");
         SendEvent(Consts.E_UIShop,str);
     }
 
@@ -130,7 +128,7 @@ public class MenuTools : View
             return;
         }
 
-        long sec = giftCountDown - Game.Singleton<Game>.Instance.Timer.GameTime;
+        long sec = giftCountDown - Singleton<Game>.Instance.Timer.GameTime;
         if(sec<0)
             sec = 0;
 
@@ -320,7 +318,7 @@ public class MenuTools : View
                 SceneArgs sceneArgs = (SceneArgs)data;
                 if (sceneArgs.SceneIndex == 2)
                 {			        
-					Game.Singleton<Game>.Instance.Sound.PlayMusic("bg_music1");
+					Singleton<Game>.Instance.Sound.PlayMusic("bg_music1");
 
                     switch (PlayerPrefs.GetString("BackScene"))
                     {

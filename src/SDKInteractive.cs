@@ -1,6 +1,4 @@
 using UnityEngine;
-using SimpleJSON;
-using Game;
 
 public class SDKInteractive : View
 {

@@ -9,6 +9,8 @@ public class Timer : Singleton<Timer>
 {
     private long m_GameTime;
     private long tpmeTime;
+    // 网络时间服务地址（检视面板可改）
+    public string timeUrl = "https://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=2";
 	
 	public long GameTime
 	{
@@ -69,9 +71,7 @@ public class Timer : Singleton<Timer>
      */    
     public long GetRegisterNetworkTime()   
     {
-        string url = "https://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=2";
-
-        string str = this.GetWebClient(url);        
+        string str = this.GetWebClient(timeUrl);        
         // The reply must contain '=' followed by at least 10 digits of Unix seconds.
         string[] chip1 = str.Split('=');  
         if (chip1.Length < 2 || chip1[1].Length < 10)

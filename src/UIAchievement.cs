@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Game;
 using UnityEngine.UI;
 
 public class UIAchievement : View 
@@ -21,7 +20,7 @@ public class UIAchievement : View
 
     public void LoadingAhcieve()
     {
-        for (int i = 0; i < Game.Singleton<Game>.Instance.StaticData.AchieveInfo.Count; i++)
+        for (int i = 0; i < Singleton<Game>.Instance.StaticData.AchieveInfo.Count; i++)
         {
             // load AchievePre
             GameObject achieveOne = Instantiate(Resources.Load("Prefabs/OBJ/AchievePre",typeof(GameObject))) as GameObject;
@@ -76,7 +75,7 @@ public class UIAchievement : View
         {
             case Consts.E_UIAchievement:
 
-			Game.Singleton<Game>.Instance.Sound.PlayEffect("button");
+			Singleton<Game>.Instance.Sound.PlayEffect("button");
 
                 if (this.gameObject.activeSelf)
                 {
@@ -90,11 +89,11 @@ public class UIAchievement : View
 
             //直接领取
             case Consts.E_GetAchieve:
-			Game.Singleton<Game>.Instance.Sound.PlayEffect("button");
+			Singleton<Game>.Instance.Sound.PlayEffect("button");
 
                 int get = (int)data;
 
-                string award = Game.Singleton<Game>.Instance.StaticData.AchieveInfo[get+1].award;
+                string award = Singleton<Game>.Instance.StaticData.AchieveInfo[get+1].award;
                 string[] temp = award.Split('_');
                 GameObject AniGameObject = Instantiate(Resources.Load("Prefabs/Animation/GetResAnim")) as GameObject;
                 GetResAnimArgs args = new GetResAnimArgs();
