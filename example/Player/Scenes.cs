@@ -75,11 +75,9 @@ public static class Scenes
                 GameObject menu = Root(roots, "MenuTools", typeof(MenuTools));
                 Panels(menu, ("Sign", typeof(UISign)), ("MapSelect", typeof(MapSelect)), ("LevelSelect", typeof(UILevelSelect)),
                     ("CarSelect", typeof(UICarSelect)), ("Upgrade", typeof(Upgrade)), ("ShopUI", typeof(UIShop)), ("UIAchievement", typeof(UIAchievement)));
-                foreach (ButtonScrollRect scroll in menu.transform.Find("CarSelect").GetComponentsInTree<ButtonScrollRect>())
-                {
-                    scroll.scrollType = ScrollType.Car;
-                    scroll.pageCount = 8;
-                }
+                ButtonScrollRect scroll = (ButtonScrollRect)Fill(Child(menu.transform.Find("CarSelect").gameObject, "CarScroll", typeof(ButtonScrollRect)).GetComponent<ButtonScrollRect>());
+                scroll.scrollType = ScrollType.Car;
+                scroll.pageCount = 8;
                 break;
             case 3:
                 Panels(Root(roots, "Canvas", typeof(LevelCanvas), typeof(CarInput)), ("Pause_Menu", typeof(Pause)), ("Win_Menu", typeof(UIWin)), ("Lost_Menu", typeof(UILost)));
@@ -209,10 +207,5 @@ public static class Scenes
             win.tag = "WinTrigger";
             win.transform.localPosition = new Vector3(level.levelLength, 0);
         }
-    }
-
-    private static IEnumerable<T> GetComponentsInTree<T>(this Transform t)
-    {
-        return t.gameObject.GetComponents<T>().Concat(Enumerable.Range(0, t.childCount).SelectMany(i => t.GetChild(i).GetComponentsInTree<T>()));
     }
 }
