@@ -20,7 +20,11 @@ public abstract class GameTest
     {
         Scenes.Start(null, TimeService.Url);
         if (!firstRun)
+        {
+            // What the first run left: its flag cleared and the gift countdown saved.
             Saver.SetIsFirstRun("false");
+            PlayerPrefs.SetString("giftCountDown", (Saver.GetNowTime() + 86400).ToString());
+        }
         prefs?.Invoke();
         Scenes.Wait(0.2f);
     }
