@@ -117,8 +117,11 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
-            if (activeInHierarchy)
-                Engine.Wake(this);
+            if (activeInHierarchy && c is MonoBehaviour b)
+            {
+                b.awoken = true;
+                Engine.Call(b, "Awake", null);
+            }
             return c;
         }
 
