@@ -62,12 +62,6 @@ public abstract class GameTest
         return Get<Text>(path).text;
     }
 
-    /// <summary>Every text under path that is shown.</summary>
-    protected static string[] Texts(string path)
-    {
-        return Tree(Find(path)).Where(g => g.activeInHierarchy && g.GetComponent<Text>() != null).Select(g => g.GetComponent<Text>().text).ToArray();
-    }
-
     protected static IEnumerable<GameObject> Tree(GameObject g)
     {
         return new[] { g }.Concat(Enumerable.Range(0, g.transform.childCount).SelectMany(i => Tree(g.transform.GetChild(i).gameObject)));

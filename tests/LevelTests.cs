@@ -16,16 +16,11 @@ public class LevelTests : GameTest
     private const string Track = "Canvas/TerrainLevelGird/TerrainLevel{0}(Clone)";
 
     /// <summary>
-    /// A later run (with the gift countdown a first run saves; Timer reads it) that starts a level
-    /// through StartLevelCommand, as the level screen does.
+    /// A later run that starts a level through StartLevelCommand, as the level screen does.
     /// </summary>
     private static void StartLevel(int level, Action prefs = null)
     {
-        Boot(false, () =>
-        {
-            PlayerPrefs.SetString("giftCountDown", "9999999999");
-            prefs?.Invoke();
-        });
+        Boot(false, prefs);
         MVC.SendEvent(Consts.E_StartLevel, new LevelStartArgs { LevelIndex = level });
         Wait(0.2f);
     }
@@ -62,7 +57,6 @@ public class LevelTests : GameTest
     {
         BootTo(2, () =>
         {
-            PlayerPrefs.SetString("giftCountDown", "9999999999");
             Saver.SetGolds(1234);
             Saver.SetDiams(56);
             Saver.SetLevelProgress(12);
@@ -340,7 +334,6 @@ public class LevelTests : GameTest
     {
         Boot(false, () =>
         {
-            PlayerPrefs.SetString("giftCountDown", "9999999999");
             Saver.SetLevelProgress(5);
             Saver.SetSelect("CarSelect", 2);
             PlayerPrefs.SetInt("CarLvFull0", 3); // another car's: no effect
