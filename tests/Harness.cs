@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -35,6 +36,23 @@ public abstract class GameTest
         Boot(false, prefs);
         Singleton<Game>.Instance.LoadScene(scene);
         Scenes.Wait(0.2f);
+    }
+
+    /// <summary>What the stand-in logs (native calls, sounds) while act runs.</summary>
+    protected static string Log(Action act)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
     }
 
     protected static void Wait(float seconds)

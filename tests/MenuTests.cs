@@ -22,23 +22,6 @@ public class MenuTests : GameTest
         });
     }
 
-    /// <summary>What the stand-in logs (native calls, sounds) while act runs.</summary>
-    private static string Log(Action act)
-    {
-        TextWriter old = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            act();
-        }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return log.ToString();
-    }
-
     private static void Click(string path)
     {
         Get<Button>(path).onClick.Invoke();

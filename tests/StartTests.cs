@@ -13,23 +13,6 @@ using Xunit;
 /// </summary>
 public class StartTests : GameTest
 {
-    /// <summary>What act writes to the log (native calls, sounds).</summary>
-    private static string Log(Action act)
-    {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            act();
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
-    }
-
     /// <summary>Types a code into the open redeem panel (focus, text, leave) and presses ok.</summary>
     private static void Redeem(string code)
     {
