@@ -108,7 +108,6 @@ namespace UnityEngine
     {
         public float dampingRatio;
         public float frequency;
-        public float angle;
     }
 
     public class WheelJoint2D : Behaviour

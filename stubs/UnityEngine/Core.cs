@@ -70,11 +70,6 @@ namespace UnityEngine
         {
             values[key] = value;
         }
-
-        public static void DeleteAll()
-        {
-            values.Clear();
-        }
     }
 
     public static class Resources
@@ -130,7 +125,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -150,7 +144,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape
     }
 

@@ -126,7 +126,7 @@ namespace UnityEngine
         }
 
         /// <summary>Invokes a method by name, private or on a base class too, with no argument or one.</summary>
-        public static object Call(object target, string name, object arg)
+        internal static object Call(object target, string name, object arg)
         {
             Type type = target.GetType();
             string key = type.FullName + "." + name;
