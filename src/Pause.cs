@@ -24,6 +24,7 @@ public class Pause : View
     {
         Singleton<Game>.Instance.Sound.PlayEffect("button");
         Hide();
+        PlayerPrefs.SetInt("TempGolds", Saver.GetGolds());
         Singleton<Game>.Instance.LoadScene(3);
     }
 

@@ -36,6 +36,7 @@ public class UICarSelect : View
         diamsTXT.text = Saver.scienceNum(Saver.GetDiams());
         starTXT.text = Saver.GetPassAllStar().ToString();
         tips.SetActive(Saver.AchieveTips());
+        GetComponentInChildren<ButtonScrollRect>().UpdateUI();
     }
 
     public void Hide()

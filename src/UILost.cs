@@ -16,6 +16,7 @@ public class UILost : View
         Hide();
         // 通知原生端：失败后重新开始
         Saver.FailLevel(GetModel<GameModel>().PlayLevelIndex.ToString());
+        PlayerPrefs.SetInt("TempGolds", Saver.GetGolds());
         Singleton<Game>.Instance.LoadScene(3);
     }
 

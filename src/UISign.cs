@@ -191,6 +191,7 @@ public class UISign : View
         // back to "true".
         SignIsTime = "false";
         btn_Get.GetComponent<Button>().enabled = false;
+        btn_DoubleGet.SetActive(false);
         btn_Get.GetComponent<Image>().overrideSprite = Resources.Load("Res/Button/bt_diban", typeof(Sprite)) as Sprite;
         Saver.SetSignIsTime(SignIsTime);
         SendEvent("E_SignTips");

@@ -23,6 +23,7 @@ public class UIWin : View
     {
         Hide();
         Time.timeScale = 1;
+        PlayerPrefs.SetInt("TempGolds", Saver.GetGolds());
         Singleton<Game>.Instance.LoadScene(3);
     }
 

@@ -143,15 +143,15 @@ public class LevelTests : GameTest
         // The camera keeps the car 30% from the left; the backgrounds scroll while it moves right;
         // the distance slider keeps the furthest x.
         Transform car = Find(Body(1)).transform;
-        float far = Find("Camera/Bg0").transform.localPosition.x, near = Find("Camera/Bg20").transform.localPosition.x;
+        float far = Find("Canvas/bg10").transform.localPosition.x, near = Find("Canvas/bg20").transform.localPosition.x;
         for (int x = 4; x <= 40; x += 4)
         {
             car.position = new Vector3(x, 0, 0);
             Wait(0.03f);
         }
         Assert.Equal(0.3, Get<Camera>("Camera").WorldToViewportPoint(car.position).x, 3);
-        Assert.True(Find("Camera/Bg0").transform.localPosition.x < far);
-        Assert.True(Find("Camera/Bg20").transform.localPosition.x < near);
+        Assert.True(Find("Canvas/bg10").transform.localPosition.x < far);
+        Assert.True(Find("Canvas/bg20").transform.localPosition.x < near);
         car.position = new Vector3(10, 0, 0);
         Wait(0.1f);
         Assert.Equal(40f, Get<Slider>("Canvas/DitanceSlider").value);
@@ -200,8 +200,11 @@ public class LevelTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.NotNull(Scenes.Find(Body()));
 
+        // Won again with no coins picked up: none won.
         Find(Body()).SendMessage("OnTriggerEnter2D", Get<Collider2D>(string.Format(Track, 0) + "/WinTrigger"));
-        Wait(0.2f);
+        Wait(2);
+        Assert.Equal("0", Text("Canvas/Win_Menu/txt_goidsNum"));
+        Assert.Equal(25, Saver.GetAchieveProgress(5));
         Get<UIWin>("Canvas/Win_Menu").Exit();
         Wait(0.2f);
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
@@ -440,7 +443,9 @@ public class LevelTests : GameTest
         Wait(1);
         Assert.Equal("5", Text("Canvas/FuelTXT"));
         Assert.True(Shown("Canvas/img_FuelLow"));
-        Wait(5);
+        Wait(0.5f);
+        Assert.NotEqual(Vector3.zero, Find("Canvas/img_FuelLow").transform.position); // it shakes
+        Wait(4.5f);
         Assert.Equal("0", Text("Canvas/FuelTXT"));
         Assert.True(Shown("Canvas/img_FuelLow"));
         Assert.False(Shown("Canvas/resurgencePlane"));

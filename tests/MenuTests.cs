@@ -55,6 +55,7 @@ public class MenuTests : GameTest
     public void J09_SignIn_ClaimsTodaysRewardOnce()
     {
         SignDay(1);
+        Native.HasVideo("signin");
         Assert.True(Shown("MenuTools/Sign"));
         Assert.True(Enabled("MenuTools/Sign/btn_Sign0"));
         Assert.False(Enabled("MenuTools/Sign/btn_Sign1"));
@@ -67,6 +68,7 @@ public class MenuTests : GameTest
         Assert.Equal("500", Text("MenuTools/Sign/GetAnimation(Clone)/txt_Num"));
         Assert.True(Shown("MenuTools/Sign/img_SignsOk0"));
         Assert.False(Enabled("MenuTools/Sign/btn_Get"));
+        Assert.False(Shown("MenuTools/Sign/btn_DoubleGet"));
 
         // Closed and opened again: today's slot shows claimed, nothing is claimable.
         Get<MapSelect>("MenuTools/MapSelect").OnClickSign();
@@ -191,13 +193,18 @@ public class MenuTests : GameTest
     [Fact]
     public void J12_CarSelect_PagesCarsWithStatsAndPriceThenUpgradeOrMaps()
     {
-        BootTo(2, () => Saver.SetGolds(1234));
+        BootTo(2, () =>
+        {
+            Saver.SetGolds(5234);
+            Saver.SetCarUnlock(0, 3);
+        });
         Get<MapSelect>("MenuTools/MapSelect").SelectCurrent(0);
         Wait(0.1f);
         const string S = "MenuTools/CarSelect/CarScroll/";
         ButtonScrollRect scroll = Get<ButtonScrollRect>("MenuTools/CarSelect/CarScroll");
-        Assert.Equal("1234", Text("MenuTools/CarSelect/coinsTXT"));
+        Assert.Equal("5234", Text("MenuTools/CarSelect/coinsTXT"));
         Assert.Equal("吉普车\n新手车辆 操控平稳", Text(S + "carInfo"));
+        Assert.False(Shown(S + "bnt_buyCar")); // owned
         Assert.Equal(0.6f, Get<Image>(S + "CarInfoBar0").fillAmount, 3);
         Assert.Equal(Color.white, Get<Image>(S + "stars0").color);
         Assert.Equal(Color.grey, Get<Image>(S + "stars1").color);
@@ -210,7 +217,7 @@ public class MenuTests : GameTest
         Assert.Equal(Color.white, Get<Image>(S + "stars1").color);
         Assert.Equal(Color.grey, Get<Image>(S + "stars2").color);
         Assert.True(Shown(S + "bnt_buyCar"));
-        Assert.Equal("5000", Text(S + "txt_buyCarPrice"));
+        Assert.Equal("5000", Text(S + "bnt_buyCar/txt_buyCarPrice"));
         Assert.True(Shown(S + "btn_Up"));
 
         // A drag a little past the page moves to the next one, then the view eases onto it.
@@ -227,9 +234,13 @@ public class MenuTests : GameTest
         Assert.False(Shown("MenuTools/CarSelect"));
         Assert.True(Shown("MenuTools/Upgrade"));
         Assert.Equal("购买汽车", Text("MenuTools/Upgrade/InfoTXT"));
-        Assert.Equal("5000", Text("MenuTools/Upgrade/txt_buyCarPrice"));
+        Assert.Equal("5000", Text("MenuTools/Upgrade/btn_buyCar/txt_buyCarPrice"));
 
+        // Bought there: back on its page, no buy button.
+        Get<Upgrade>("MenuTools/Upgrade").BuyCarSrue();
         Get<Upgrade>("MenuTools/Upgrade").OnClickBack();
+        Assert.Equal("越野车\n抓地力更强", Text(S + "carInfo"));
+        Assert.False(Shown(S + "bnt_buyCar"));
         Get<UICarSelect>("MenuTools/CarSelect").OnClickBack();
         Assert.False(Shown("MenuTools/CarSelect"));
         Assert.True(Shown("MenuTools/MapSelect"));
@@ -251,7 +262,7 @@ public class MenuTests : GameTest
         Assert.True(Shown(U + "btn_buyCar"));
         Assert.False(Shown(U + "btn_play"));
         Assert.False(Shown(U + "upgradeBtns0"));
-        Assert.Equal("5000", Text(U + "txt_buyCarPrice"));
+        Assert.Equal("5000", Text(U + "btn_buyCar/txt_buyCarPrice"));
 
         upgrade.BuyCar();
         Assert.True(Shown(U + "shopPlane"));
@@ -263,7 +274,7 @@ public class MenuTests : GameTest
         Assert.Equal("升级汽车", Text(U + "InfoTXT"));
         Assert.True(Shown(U + "btn_play"));
         Assert.Equal("200", Text(U + "CoinsTXT"));
-        Assert.Equal(new[] { "200", "200", "200", "200" }, new[] { "priceFuelTXT", "priceTorqueTXT", "priceSpeedTXT", "priceSuspensionTXT" }.Select(t => Text(U + t)));
+        Assert.Equal(new[] { "200", "200", "200", "200" }, new[] { "priceFuelTXT", "priceTorqueTXT", "priceSpeedTXT", "priceSuspensionTXT" }.Select((t, i) => Text(U + "upgradeBtns" + i + "/" + t)));
 
         // The engine's info panel: its price, and its button upgrades.
         upgrade.OnClickInfo(2);
@@ -273,7 +284,7 @@ public class MenuTests : GameTest
         Assert.Equal(0, Saver.GetGolds());
         Assert.Equal(2, Saver.GetEngineLv(1));
         Assert.Equal("2 / 6", Text(U + "TorqueTXT"));
-        Assert.Equal("400", Text(U + "priceTorqueTXT"));
+        Assert.Equal("400", Text(U + "upgradeBtns1/priceTorqueTXT"));
         Assert.Equal(2f, Get<Slider>(U + "slider_Lv1").value);
         Assert.False(Shown(U + "UpgradePlane"));
     }
@@ -410,7 +421,7 @@ public class MenuTests : GameTest
 
         // Positive price: diamonds, its own sign; negative: golds, shown without the minus.
         Assert.True(Shown(S + "bnt_buyCar"));
-        Assert.Equal("500", Text(S + "txt_buyCarPrice"));
+        Assert.Equal("500", Text(S + "bnt_buyCar/txt_buyCarPrice"));
         Assert.Equal("bt_buy1", Sprite(S + "bnt_buyCar"));
 
         // Dragged to the far start: one page back; the view doesn't ease while dragging.
@@ -429,7 +440,7 @@ public class MenuTests : GameTest
         Assert.Equal(6, Saver.GetCurrentShowCar());
 
         scroll.GoToIndex(5);
-        Assert.Equal("20000", Text(S + "txt_buyCarPrice"));
+        Assert.Equal("20000", Text(S + "bnt_buyCar/txt_buyCarPrice"));
         Assert.Equal("car_buy", Sprite(S + "bnt_buyCar"));
         scroll.GoToIndex(0);
         Assert.False(Shown(S + "bnt_buyCar"));
@@ -451,13 +462,13 @@ public class MenuTests : GameTest
         });
         const string U = "MenuTools/Upgrade/";
         Upgrade upgrade = Get<Upgrade>("MenuTools/Upgrade");
-        Assert.Equal("满级", Text(U + "priceSpeedTXT"));
-        Assert.Equal("800", Text(U + "priceTorqueTXT"));
+        Assert.Equal("满级", Text(U + "upgradeBtns2/priceSpeedTXT"));
+        Assert.Equal("800", Text(U + "upgradeBtns1/priceTorqueTXT"));
 
         upgrade.EngineUpgrade();
         Assert.Equal(200, Saver.GetGolds());
         Assert.Equal(5, Saver.GetEngineLv(0));
-        Assert.Equal("满级", Text(U + "priceTorqueTXT"));
+        Assert.Equal("满级", Text(U + "upgradeBtns1/priceTorqueTXT"));
         Assert.Equal(0, Saver.GetAchieveProgress(1));
         upgrade.EngineUpgrade();
         Assert.Equal(200, Saver.GetGolds());
@@ -501,7 +512,7 @@ public class MenuTests : GameTest
         UIShop shop = Get<UIShop>("MenuTools/ShopUI");
         Get<ButtonScrollRect>("MenuTools/CarSelect/CarScroll").GoToIndex(3);
         Get<UICarSelect>("MenuTools/CarSelect").OnClickNext();
-        Assert.Equal("100", Text(U + "txt_buyCarPrice"));
+        Assert.Equal("100", Text(U + "btn_buyCar/txt_buyCarPrice"));
         Assert.Equal("bt_buy1", Sprite(U + "btn_buyCar"));
         Assert.False(Get<Button>(U + "icon_Fuel").enabled);
 
@@ -527,7 +538,7 @@ public class MenuTests : GameTest
         upgrade.OnClickBack();
         Get<ButtonScrollRect>("MenuTools/CarSelect/CarScroll").GoToIndex(2);
         Get<UICarSelect>("MenuTools/CarSelect").OnClickNext();
-        Assert.Equal("10000", Text(U + "txt_buyCarPrice"));
+        Assert.Equal("10000", Text(U + "btn_buyCar/txt_buyCarPrice"));
         Assert.Equal("car_buy", Sprite(U + "btn_buyCar"));
         upgrade.BuyCar();
         Assert.False(Shown(U + "shopPlane"));

@@ -4,6 +4,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Program
@@ -45,6 +46,19 @@ public static class Program
                 MethodInfo m = target.GetType().GetMethods().First(x => x.Name == member[1] && x.GetParameters().Length == (c.Length > 3 ? 1 : 0));
                 m.Invoke(target, c.Length > 3 ? new[] { Convert.ChangeType(c[3], m.GetParameters()[0].ParameterType) } : null);
                 break;
+            case "click":
+                Button button = Get(c[1]).GetComponent<Button>();
+                if (button.gameObject.activeInHierarchy && button.enabled)
+                    button.onClick.Invoke();
+                break;
+            case "drag":
+                GameObject dragged = Get(c[1]);
+                foreach (IBeginDragHandler h in dragged.GetComponents<IBeginDragHandler>())
+                    h.OnBeginDrag(new PointerEventData());
+                dragged.GetComponent<ScrollRect>().horizontalNormalizedPosition = float.Parse(c[2]);
+                foreach (IEndDragHandler h in dragged.GetComponents<IEndDragHandler>())
+                    h.OnEndDrag(new PointerEventData());
+                break;
             case "hit":
                 GameObject other = Get(c[3]);
                 Get(c[1]).SendMessage(c[2], c[2].StartsWith("OnCollision") ? new Collision2D(other) : (object)other.GetComponent<Collider2D>());
@@ -55,6 +69,12 @@ public static class Program
             case "key":
                 Input.Press(Enum.Parse<KeyCode>(c[1]));
                 break;
+            case "where":
+                Transform at = Get(c[1]).transform;
+                Console.WriteLine(at.position.x + " " + at.position.y);
+                foreach (WheelJoint2D j in at.GetComponents<WheelJoint2D>())
+                    Console.WriteLine("motor " + (j.useMotor ? "on " : "off ") + j.motor.motorSpeed + " " + j.motor.maxMotorTorque);
+                return;
             case "show":
                 foreach (GameObject root in Engine.Roots)
                     Show(root, "");
@@ -63,7 +83,7 @@ public static class Program
                 Application.Quit();
                 return;
             default:
-                Console.WriteLine("commands: wait SECONDS | call PATH COMPONENT.METHOD [ARG] | hit PATH MESSAGE OTHERPATH | move PATH X Y | key KEYCODE | show | quit");
+                Console.WriteLine("commands: wait SECONDS | call PATH COMPONENT.METHOD [ARG] | click PATH | drag PATH POSITION | hit PATH MESSAGE OTHERPATH | move PATH X Y | where PATH | key KEYCODE | show | quit");
                 return;
         }
         Scenes.Wait(1f / 30f);
@@ -74,14 +94,17 @@ public static class Program
         return Scenes.Find(path) ?? throw new ArgumentException("no object " + path);
     }
 
-    /// <summary>Active objects with their texts and slider values.</summary>
+    /// <summary>Active objects with their texts, slider values, image fills below 1 and grey images.</summary>
     private static void Show(GameObject go, string indent)
     {
         if (!go.activeInHierarchy)
             return;
         string text = go.GetComponent<Text>() is Text t ? " \"" + t.text + "\"" : "";
         string slider = go.GetComponent<Slider>() is Slider s ? " [" + s.value + "/" + s.maxValue + "]" : "";
-        Console.WriteLine(indent + go.name + text + slider);
+        Image image = go.GetComponent<Image>();
+        string fill = image != null && image.fillAmount < 1 ? " fill " + image.fillAmount : "";
+        string grey = image != null && image.color.Equals(Color.grey) ? " grey" : "";
+        Console.WriteLine(indent + go.name + text + slider + fill + grey);
         for (int i = 0; i < go.transform.childCount; i++)
             Show(go.transform.GetChild(i).gameObject, indent + "  ");
     }

@@ -78,10 +78,24 @@ public static class Scenes
                 ButtonScrollRect scroll = (ButtonScrollRect)Fill(Child(menu.transform.Find("CarSelect").gameObject, "CarScroll", typeof(ButtonScrollRect)).GetComponent<ButtonScrollRect>());
                 scroll.scrollType = ScrollType.Car;
                 scroll.pageCount = 8;
+                // Prices sit inside their buttons, and hide with them.
+                scroll.txt_buyCarPrice.transform.SetParent(scroll.bnt_buyCar.transform, false);
+                Upgrade upgrade = menu.transform.Find("Upgrade").GetComponent<Upgrade>();
+                upgrade.txt_buyCarPrice.transform.SetParent(upgrade.btn_buyCar.transform, false);
+                Text[] prices = { upgrade.priceFuelTXT, upgrade.priceTorqueTXT, upgrade.priceSpeedTXT, upgrade.priceSuspensionTXT };
+                for (int i = 0; i < prices.Length; i++)
+                    prices[i].transform.SetParent(upgrade.upgradeBtns[i].transform, false);
                 break;
             case 3:
-                Panels(Root(roots, "Canvas", typeof(LevelCanvas), typeof(CarInput)), ("Pause_Menu", typeof(Pause)), ("Win_Menu", typeof(UIWin)), ("Lost_Menu", typeof(UILost)));
-                Root(roots, "Camera", typeof(Camera), typeof(SmoothFollow2D));
+                LevelCanvas canvas = (LevelCanvas)Fill(Root(roots, "Canvas", typeof(LevelCanvas), typeof(CarInput)).GetComponent<LevelCanvas>());
+                Panels(canvas.gameObject, ("Pause_Menu", typeof(Pause)), ("Win_Menu", typeof(UIWin)), ("Lost_Menu", typeof(UILost)));
+                // The camera scrolls the backgrounds the level paints: two pieces a layer, the second one to the right.
+                SmoothFollow2D follow = Root(roots, "Camera", typeof(Camera), typeof(SmoothFollow2D)).GetComponent<SmoothFollow2D>();
+                follow.Bg = canvas.bg1;
+                follow.Bg2 = canvas.bg2;
+                canvas.bg1[1].transform.localPosition = canvas.bg2[1].transform.localPosition = new Vector3(SmoothFollow2D.RIGHT, 0);
+                canvas.img_FuelLow.gameObject.AddComponent<Shake>();
+                canvas.guide.AddComponent<Fade>();
                 break;
         }
         foreach (GameObject root in roots)
