@@ -41,7 +41,7 @@ public class Pause : View
         Singleton<Game>.Instance.Sound.PlayEffect("button");
         bool on = Saver.GetMusicSwitch() != "true";
         Saver.SetMusicSwitch(on ? "true" : "false");
-        Game.Instance.Sound.MusicVolume = on ? 1f : 0f;
+        Singleton<Game>.Instance.Sound.MusicVolume = on ? 1f : 0f;
         musicOn.SetActive(on);
     }
 
@@ -51,8 +51,8 @@ public class Pause : View
         Singleton<Game>.Instance.Sound.PlayEffect("button");
         bool on = Saver.GetVolumeSwitch() != "true";
         Saver.SetVolumeSwitch(on ? "true" : "false");
-        Game.Instance.Sound.EffectVolume = on ? 1f : 0f;
-        Game.Instance.Sound.CarVolume = on ? 1f : 0f;
+        Singleton<Game>.Instance.Sound.EffectVolume = on ? 1f : 0f;
+        Singleton<Game>.Instance.Sound.CarVolume = on ? 1f : 0f;
         soundOn.SetActive(on);
     }
 

@@ -75,7 +75,7 @@ public static class Scenes
                 GameObject menu = Root(roots, "MenuTools", typeof(MenuTools));
                 Panels(menu, ("Sign", typeof(UISign)), ("MapSelect", typeof(MapSelect)), ("LevelSelect", typeof(UILevelSelect)),
                     ("CarSelect", typeof(UICarSelect)), ("Upgrade", typeof(Upgrade)), ("ShopUI", typeof(UIShop)), ("UIAchievement", typeof(UIAchievement)));
-                ButtonScrollRect scroll = (ButtonScrollRect)Fill(Child(menu.transform.Find("CarSelect").gameObject, "CarScroll", typeof(ButtonScrollRect)).GetComponent<ButtonScrollRect>());
+                ButtonScrollRect scroll = (ButtonScrollRect)Fill(Child(menu.transform.Find("CarSelect").gameObject, "CarScroll", typeof(ScrollRect), typeof(ButtonScrollRect)).GetComponent<ButtonScrollRect>());
                 scroll.scrollType = ScrollType.Car;
                 scroll.pageCount = 8;
                 // Prices sit inside their buttons, and hide with them.
@@ -129,8 +129,6 @@ public static class Scenes
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
-        if (components.Any(t => t == typeof(ButtonScrollRect)))
-            go.AddComponent<ScrollRect>();
         foreach (Type t in components)
             go.AddComponent(t);
         return go;
