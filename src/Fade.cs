@@ -3,6 +3,8 @@ using UnityEngine.UI;
 
 public class Fade : MonoBehaviour {
     private Color Color;
+    // The alpha being faded to: 0 from opaque, 1 from transparent.
+    private float target;
 
     public float speed = 1;
 
@@ -14,13 +16,15 @@ public class Fade : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        if (Color.a == 255) {
-            Color.a = Mathf.Lerp (255, 0, Time.deltaTime * speed);
+        // Alpha runs from 0 to 1, so the image fades out and back in, 1 / speed seconds each way.
+        if (Color.a == 1) {
+            target = 0;
         }
         if (Color.a == 0) {
-            Color.a = Mathf.Lerp (0, 255, Time.deltaTime * speed);
+            target = 1;
 
         }
+        Color.a = Mathf.MoveTowards (Color.a, target, Time.deltaTime * speed);
         // Writes the cached colour back every frame.
         GetComponent<Image> ().color = Color;
     }

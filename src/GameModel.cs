@@ -247,6 +247,7 @@ public class GameModel : Model
         m_IsPlaying = false;
         m_PlayLevelIndex = -1;
         m_LevelProgress = -1;
+        m_MapProgress = -1;
         Saver.SetLevelProgress(-1);
         Saver.SetMapProgress(-1);
     }

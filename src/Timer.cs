@@ -90,9 +90,9 @@ public class Timer : Singleton<Timer>
 	private string GetWebClient(string url)    
     {
 		string htmlCode = string.Empty;
-		WebClient myWebClent = new WebClient();  
+		using WebClient myWebClent = new WebClient();  
 		Stream myStream = myWebClent.OpenRead(url);  
-		StreamReader sr = new StreamReader(myStream, Encoding.GetEncoding("utf-8"));  
+		using StreamReader sr = new StreamReader(myStream, Encoding.GetEncoding("utf-8"));  
 		htmlCode = sr.ReadToEnd();  
 		myStream.Close();  
 		return htmlCode;

@@ -90,7 +90,7 @@ public class UIRedeemCode : View
                 int num = redeemNum * 100;           
                 GameObject effectPrefab = (GameObject)Instantiate(Resources.Load("Prefabs/Animation/GetResAnim"));
                 GetResAnimArgs animArgs = new GetResAnimArgs();
-                animArgs.img_resIcon = Resources.Load("Res/UI/coin", typeof(Sprite)) as Sprite;
+                animArgs.img_resIcon = Resources.Load("Res/UI/diamond", typeof(Sprite)) as Sprite;
                 animArgs.renCount = num.ToString();
                 effectPrefab.GetComponent<GetResAnim>().Init(animArgs);
                 effectPrefab.transform.SetParent(gameObject.transform);
@@ -100,6 +100,8 @@ public class UIRedeemCode : View
                 Saver.SetDiams(Saver.GetDiams() + num);
                 break;
             case "S_RedeemCodeErr":
+                // The code was not redeemed, so the same code may be sent again.
+                PlayerPrefs.SetString("TempRedeemCode", string.Empty);
                 string strData = data.ToString();
                 GameObject prefab = (GameObject)Instantiate(Resources.Load("Prefabs/Animation/GetResAnim"));
                 GetResAnimArgs anim = new GetResAnimArgs();

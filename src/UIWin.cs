@@ -77,7 +77,7 @@ public class UIWin : View
         {
             int gemAward = Singleton<Game>.Instance.StaticData.LevelInfo[m_GameModel.PlayLevelIndex + 1].awardGem;
             // With gemAward 100, the payouts for old to new stars are: 0 to 1 gives 25, 0 to 2
-            // gives 50, 0 to 3 gives 100, 1 to 2 gives 25, 1 to 3 gives 75, and 2 to 3 gives 25.
+            // gives 50, 0 to 3 gives 100, 1 to 2 gives 25, 1 to 3 gives 75, and 2 to 3 gives 50.
             // Integer division rounds down, so gemAward 10 gives a quarter of 2 and a half of 5.
             switch (Saver.GetPassStar(passLevelIndex))
             {
@@ -110,7 +110,7 @@ public class UIWin : View
                     switch (star)
                     {
                         case 3:
-                            diamsNum = gemAward - gemAward / 2 - gemAward / 4;
+                            diamsNum = gemAward - gemAward / 2;
                             break;
                     }
                     break;

@@ -323,13 +323,15 @@ public class LevelTests : GameTest
         Assert.NotEqual(new Vector3(1, 2, 0), prop.transform.position);
         GameObject spawned = Engine.Roots.Single(r => r.name == "Car2(Clone)");
         Assert.Equal(new Vector3(5, 3, 0), spawned.transform.position);
-        Assert.Equal(255 * 3 / 30f, fade.GetComponent<Image>().color.a, 3); // raised on its first frame, then held
         Wait(4);
         Assert.Equal(new Vector3(1, 2, 0), prop.transform.position);
         Wait(3);
         Assert.Equal(new Vector3(1, 2, 0), prop.transform.position);
         Wait(2);
         Assert.NotEqual(new Vector3(1, 2, 0), prop.transform.position); // the next shake, 10 s after the first
+        // Fade: a third of a second each way at speed 3, so a second reaches both ends.
+        float[] alphas = Enumerable.Range(0, 30).Select(i => { Wait(1f / 30); return fade.GetComponent<Image>().color.a; }).ToArray();
+        Assert.Equal((0f, 1f), (alphas.Min(), alphas.Max()));
     }
 
     [Fact]
@@ -398,7 +400,7 @@ public class LevelTests : GameTest
             (0, 0, 20, 3, 20, 20, true),
             (1, 25, 30, 2, 5, 25, false),
             (1, 10, 20, 3, 15, 10, false),
-            (2, 20, 20, 3, 5, 20, false),
+            (2, 20, 20, 3, 10, 20, false),
             (3, 30, 25, 2, 0, 25, true),
         };
         foreach (var (oldStars, oldRecord, time, stars, diams, record, newRecord) in cases)

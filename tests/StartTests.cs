@@ -315,6 +315,10 @@ public class StartTests : GameTest
         });
         Assert.Equal(1, log.Split("GetRedeemCode(A1)").Length - 1);
         Assert.Contains("GetRedeemCode(B2)", log);
+
+        // A code the native side turned down may be sent again.
+        Get<SDKInteractive>("SDKInteractive").GetRedeemCodeErr("网络错误");
+        Assert.Contains("GetRedeemCode(B2)", Log(() => Redeem("B2")));
     }
 
     [Fact]

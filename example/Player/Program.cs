@@ -94,7 +94,7 @@ public static class Program
         return Scenes.Find(path) ?? throw new ArgumentException("no object " + path);
     }
 
-    /// <summary>Active objects with their texts, slider values, image fills below 1 and grey images.</summary>
+    /// <summary>Active objects with their texts, slider values, image fills and alphas below 1 and grey images.</summary>
     private static void Show(GameObject go, string indent)
     {
         if (!go.activeInHierarchy)
@@ -103,8 +103,9 @@ public static class Program
         string slider = go.GetComponent<Slider>() is Slider s ? " [" + s.value + "/" + s.maxValue + "]" : "";
         Image image = go.GetComponent<Image>();
         string fill = image != null && image.fillAmount < 1 ? " fill " + image.fillAmount : "";
+        string alpha = image != null && image.color.a < 1 ? " alpha " + image.color.a : "";
         string grey = image != null && image.color.Equals(Color.grey) ? " grey" : "";
-        Console.WriteLine(indent + go.name + text + slider + fill + grey);
+        Console.WriteLine(indent + go.name + text + slider + fill + alpha + grey);
         for (int i = 0; i < go.transform.childCount; i++)
             Show(go.transform.GetChild(i).gameObject, indent + "  ");
     }
