@@ -13,7 +13,7 @@ public class ButtonScrollRect : MonoBehaviour, IBeginDragHandler, IEndDragHandle
     public int pageCount = 5;
     public float speed = 10;
 
-    private float[] Array;
+    private float[] pagePositions;
     private float targetPosX;
     private bool IsDrag = false;
     private int index;
@@ -38,7 +38,7 @@ public class ButtonScrollRect : MonoBehaviour, IBeginDragHandler, IEndDragHandle
 
     void Start()
     {
-        // The saved progress must lie in 0..pageCount-1, or the Array[index] reads below throw.
+        // The saved progress must lie in 0..pageCount-1, or the pagePositions[index] reads below throw.
         if (scrollType == ScrollType.Map)
             index = Saver.GetMapProgress();
 
@@ -49,26 +49,26 @@ public class ButtonScrollRect : MonoBehaviour, IBeginDragHandler, IEndDragHandle
             CarInfo();
         }
 
-        Array = new float[pageCount];
+        pagePositions = new float[pageCount];
         // Gap between page stops. With pageCount 5 it is 0.25, so the stops are 0, 0.25, 0.5, 0.75
         // and 1.
         pos = 1.0f / (pageCount - 1);
 
-        for (int i = 0; i < Array.Length; i++)
+        for (int i = 0; i < pagePositions.Length; i++)
         {
             if (i == 0)
-                Array[i] = 0;
-            else if (i == Array.Length-1)
-                Array[i] = 1;
+                pagePositions[i] = 0;
+            else if (i == pagePositions.Length-1)
+                pagePositions[i] = 1;
             else
-                Array[i] = pos + Array[i - 1];
+                pagePositions[i] = pos + pagePositions[i - 1];
 
          }
 
         scrollRect = GetComponent<ScrollRect>();
 
-        scrollRect.horizontalNormalizedPosition = Array[index];
-        targetPosX = Array[index];
+        scrollRect.horizontalNormalizedPosition = pagePositions[index];
+        targetPosX = pagePositions[index];
 
         btn_Next.SetActive(true);
         btn_Up.SetActive(true);
@@ -100,7 +100,7 @@ public class ButtonScrollRect : MonoBehaviour, IBeginDragHandler, IEndDragHandle
         if (index < pageCount - 1)
         {
             index++;
-            targetPosX = Array[index];
+            targetPosX = pagePositions[index];
 
             UpdateUI();
         }
@@ -111,7 +111,7 @@ public class ButtonScrollRect : MonoBehaviour, IBeginDragHandler, IEndDragHandle
         if (index > 0)
         {
             index--;
-            targetPosX = Array[index];
+            targetPosX = pagePositions[index];
 
             UpdateUI();
         }
@@ -123,7 +123,7 @@ public class ButtonScrollRect : MonoBehaviour, IBeginDragHandler, IEndDragHandle
     public void GoToIndex(int id)
     {
         index = id;
-        targetPosX = Array[index];
+        targetPosX = pagePositions[index];
         UpdateUI();
     }
 
@@ -142,19 +142,19 @@ public class ButtonScrollRect : MonoBehaviour, IBeginDragHandler, IEndDragHandle
 
 
         // A drag beyond deviation moves one page at most, however far it went.
-        if (posX > Array[index] + deviation)
+        if (posX > pagePositions[index] + deviation)
         {
-            if (index < Array.Length - 1)
+            if (index < pagePositions.Length - 1)
                 index++;
         
         }
-        else if (posX < Array[index] - deviation && index!=0)
+        else if (posX < pagePositions[index] - deviation && index!=0)
         {
             index--;
         }
 
         UpdateUI();
-        targetPosX = Array[index];
+        targetPosX = pagePositions[index];
 
 
     }
@@ -216,9 +216,9 @@ public class ButtonScrollRect : MonoBehaviour, IBeginDragHandler, IEndDragHandle
         for (int i = 0; i < stars.Length; i++)
         {
             // Stars below the car's star count are white, the rest grey.
-            int q = Singleton<Game>.Instance.StaticData.CarInfo[index + 1].carStar;
+            int carStar = Singleton<Game>.Instance.StaticData.CarInfo[index + 1].carStar;
 
-            if (q > i)
+            if (carStar > i)
             {
                 stars[i].color = Color.white;
             }

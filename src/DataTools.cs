@@ -76,15 +76,15 @@ public class DataTools
         // Lines are split on '\n' only, so a CRLF file leaves '\r' on the last cell. int.Parse and
         // float.Parse accept it as trailing white space, but a string in the last column keeps it.
         string[] arrLine = data.Split('\n');
-        string s1;
+        string line;
 
         string[] keyArr = null;
         Dictionary<string, string> dataDic = null;
         for (int i = 0; i < arrLine.Length; i++)
         {
-            s1 = arrLine[i];
+            line = arrLine[i];
             // Skips blank lines and the empty piece after a final newline.
-            if (s1 == null || s1 == string.Empty || s1.Length < 3)
+            if (line == null || line == string.Empty || line.Length < 3)
                 continue;
 
             // Only the very first line is read as the header. If it is shorter than 3 characters,
@@ -92,27 +92,27 @@ public class DataTools
             if (i == 0)
             {
                 // Cells are not quoted, so a comma inside a value splits it into two cells.
-                int keyLength = s1.Split(',').Length;
+                int keyLength = line.Split(',').Length;
                 keyArr = new string[keyLength];
                 for (int j = 0; j < keyLength; j++)
                 {
-                    keyArr[j] = s1.Split(',')[j];
+                    keyArr[j] = line.Split(',')[j];
                 }
             }
             else if (i >= 1)
             {
-                int dataLength = s1.Split(',').Length;
+                int dataLength = line.Split(',').Length;
                 dataDic = new Dictionary<string, string> { };
                 for (int m = 0; m < dataLength; m++)
                 {
                     // A row with more cells than the header throws IndexOutOfRangeException. A row
                     // with fewer cells lacks those keys, and their getters throw
                     // KeyNotFoundException. Repeated header names throw ArgumentException.
-                    dataDic.Add(keyArr[m], s1.Split(',')[m]);
+                    dataDic.Add(keyArr[m], line.Split(',')[m]);
                 }
                 // The row key is the first cell's text. Two rows with the same first cell throw
                 // ArgumentException.
-                dic.Add(s1.Split(',')[0], dataDic);
+                dic.Add(line.Split(',')[0], dataDic);
             }
         }
         return dic;
@@ -309,12 +309,12 @@ public class DataTools
         return int.Parse(dataLevelInfo[index + ""]["一星通关时间"].ToString());
     }
 
-    public static int GetLevelTowStarTime(int index)
+    public static int GetLevelTwoStarTime(int index)
     {
         return int.Parse(dataLevelInfo[index + ""]["二星通关时间"].ToString());
     }
 
-    public static int GetLevelShreeStarTime(int index)
+    public static int GetLevelThreeStarTime(int index)
     {
         return int.Parse(dataLevelInfo[index + ""]["三星通关时间"].ToString());
     }
@@ -341,22 +341,22 @@ public class DataTools
         return int.Parse(dataAchieveInfo[index + ""]["id"].ToString());
     }
 
-    public static string GetchieveName(int index)
+    public static string GetAchieveName(int index)
     {
         return dataAchieveInfo[index +""]["成就名称"].ToString();
     }
 
-    public static string GetchieveGoal(int index)
+    public static string GetAchieveGoal(int index)
     {
         return dataAchieveInfo[index + ""]["条件"].ToString();
     }
 
-    public static string GetchieveAward(int index)
+    public static string GetAchieveAward(int index)
     {
         return dataAchieveInfo[index + ""]["奖励"].ToString();
     }
 
-    public static string GetchieveInfo(int index)
+    public static string GetAchieveInfo(int index)
     {
         return dataAchieveInfo[index + ""]["说明"].ToString();
     }

@@ -13,6 +13,6 @@ public class GetAnimationArgs {
 public class GetResAnimArgs
 {
     public Sprite img_resIcon;
-    public string renCount;
+    public string resCount;
     public string tipsInfo;
 }

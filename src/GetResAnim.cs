@@ -13,10 +13,10 @@ public class GetResAnim : MonoBehaviour
     public void Init(GetResAnimArgs args)
     {
         img_ResIcon.gameObject.SetActive(args.img_resIcon != null);
-        txt_ResCount.gameObject.SetActive(args.renCount != null);
+        txt_ResCount.gameObject.SetActive(args.resCount != null);
         txt_Tips.gameObject.SetActive(args.tipsInfo != null);
         img_ResIcon.sprite = args.img_resIcon;
-        txt_ResCount.text = args.renCount;
+        txt_ResCount.text = args.resCount;
         txt_Tips.text = args.tipsInfo;
     }
 }

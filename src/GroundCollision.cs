@@ -18,17 +18,17 @@ public class GroundCollision : MonoBehaviour
     /// </summary>
     public void OnTriggerStay2D(Collider2D other)
     {
-        string s1 = other.gameObject.name;
+        string partName = other.gameObject.name;
 
-        if (s1 == "Drive_Wheel")
+        if (partName == "Drive_Wheel")
         {
             m_WheelLIsGrounded = true;
         }
-        if (s1 == "Wheel_1")
+        if (partName == "Wheel_1")
         {
             m_WheelRIsGrounded = true;
         }
-        if (s1 == "Collider")
+        if (partName == "Collider")
         {
             m_CarIsGrounded = true;
         }
@@ -43,17 +43,17 @@ public class GroundCollision : MonoBehaviour
     public void OnTriggerExit2D(Collider2D other)
     {
 
-        string s2 = other.gameObject.name;
+        string partName = other.gameObject.name;
 
-        if (s2 == "Drive_Wheel")
+        if (partName == "Drive_Wheel")
         {
             m_WheelLIsGrounded = false;
         }
-        if (s2 == "Wheel_1")
+        if (partName == "Wheel_1")
         {
             m_WheelRIsGrounded = false;
         }
-        if (s2 == "Collider")
+        if (partName == "Collider")
         {
             m_CarIsGrounded = false;
         }

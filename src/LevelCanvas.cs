@@ -54,7 +54,7 @@ public class LevelCanvas : View
     public ParticleSystem particle1;
     public ParticleSystem particle2;
     public ParticleSystem particle3;
-    private bool isPlayAinm;
+    private bool isPlayAnim;
     private float lastTime;
     public GameObject parUIRibbon;
 
@@ -85,25 +85,25 @@ public class LevelCanvas : View
     private void SpawnCar()
     {
         resurgencePlane.SetActive(false);
-        int pickedTuckIndex = Saver.GetSelect("CarSelect");
-        int enginelevel = Saver.GetEngineLv(pickedTuckIndex);
-        int fuelLevel = Saver.GetFuelLv(pickedTuckIndex);
-        int suspensionLevel = Saver.GetSuspensionLv(pickedTuckIndex);
-        int wheelLevel = Saver.GetWheelLv(pickedTuckIndex);
+        int pickedTruckIndex = Saver.GetSelect("CarSelect");
+        int enginelevel = Saver.GetEngineLv(pickedTruckIndex);
+        int fuelLevel = Saver.GetFuelLv(pickedTruckIndex);
+        int suspensionLevel = Saver.GetSuspensionLv(pickedTruckIndex);
+        int wheelLevel = Saver.GetWheelLv(pickedTruckIndex);
 
         // CarInfo is read at car index + 1, so car 0 uses entry 1. LevelInfo below is read the
         // same way.
-        float defaultCarMass = Game.Instance.StaticData.CarInfo[pickedTuckIndex + 1].carMass;
-        float defaultWheelFriction = Game.Instance.StaticData.CarInfo[pickedTuckIndex + 1].wheelFriction;
-        float defaultWheelBounciness = Game.Instance.StaticData.CarInfo[pickedTuckIndex + 1].wheelBounciness;
-        float defaultMotorPower = Game.Instance.StaticData.CarInfo[pickedTuckIndex+ 1].motorPower;
-        float defaultMaxSpeed = Game.Instance.StaticData.CarInfo[pickedTuckIndex + 1].maxSpeed;
-        float defaultSpeedUp = Game.Instance.StaticData.CarInfo[pickedTuckIndex + 1].speedUp;
-        float defaultRotateForce = Game.Instance.StaticData.CarInfo[pickedTuckIndex + 1].rotateForce;
-        float defaultDampingRatio = Game.Instance.StaticData.CarInfo[pickedTuckIndex + 1].dampingRatio;
-        float defaultFrequency = Game.Instance.StaticData.CarInfo[pickedTuckIndex + 1].frequency;
+        float defaultCarMass = Game.Instance.StaticData.CarInfo[pickedTruckIndex + 1].carMass;
+        float defaultWheelFriction = Game.Instance.StaticData.CarInfo[pickedTruckIndex + 1].wheelFriction;
+        float defaultWheelBounciness = Game.Instance.StaticData.CarInfo[pickedTruckIndex + 1].wheelBounciness;
+        float defaultMotorPower = Game.Instance.StaticData.CarInfo[pickedTruckIndex+ 1].motorPower;
+        float defaultMaxSpeed = Game.Instance.StaticData.CarInfo[pickedTruckIndex + 1].maxSpeed;
+        float defaultSpeedUp = Game.Instance.StaticData.CarInfo[pickedTruckIndex + 1].speedUp;
+        float defaultRotateForce = Game.Instance.StaticData.CarInfo[pickedTruckIndex + 1].rotateForce;
+        float defaultDampingRatio = Game.Instance.StaticData.CarInfo[pickedTruckIndex + 1].dampingRatio;
+        float defaultFrequency = Game.Instance.StaticData.CarInfo[pickedTruckIndex + 1].frequency;
 
-        CarPrefabs = Instantiate(Resources.Load("Prefabs/Car/Car" + pickedTuckIndex)) as GameObject;
+        CarPrefabs = Instantiate(Resources.Load("Prefabs/Car/Car" + pickedTruckIndex)) as GameObject;
 
         CarInfoArgs cia = new CarInfoArgs();
         // The last argument picks the upgrade parameter. Engine level drives mass, power, top
@@ -306,7 +306,7 @@ public class LevelCanvas : View
                 DitanceSlider.value = player.position.x;
             }
         }
-        if(isPlayAinm)
+        if(isPlayAnim)
         {
             // Particles are stepped by real elapsed time, so they keep moving while timeScale is
             // 0.

@@ -5,8 +5,8 @@ public class LevelInfo
 {
     public int id;
     public int oneStarTime;
-    public int towStarTime;
-    public int shreeStarTime;
+    public int twoStarTime;
+    public int threeStarTime;
     public int levelLength;
     public int awardGem;
 }

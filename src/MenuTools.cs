@@ -196,9 +196,9 @@ public class MenuTools : View
         btn_getGift.GetComponent<Button>().onClick.AddListener(()=>{GetGift(_giftId);});
     }
 
-    void GetGift(int grftId)
+    void GetGift(int giftId)
     {
-            switch(grftId)
+            switch(giftId)
             {
                 case 3:
                 Debug.Log("----------------- SDK Pay");

@@ -4,10 +4,10 @@ public class Roadblock : MonoBehaviour
 {
     public void OnCollisionEnter2D(Collision2D other)
     {
-        string s1 = other.gameObject.name;
+        string partName = other.gameObject.name;
 
         // Any hit by a wheel or a Player-tagged object removes the block 0.1 s later.
-        if (s1 == "Drive_Wheel" || s1 == "Wheel_1")
+        if (partName == "Drive_Wheel" || partName == "Wheel_1")
         {
             Destroy (gameObject, .1f);
         }

@@ -636,7 +636,7 @@ static class Saver
         var resAnim = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Animation/GetResAnim")) as GameObject;
         var param = new GetResAnimArgs();
         param.img_resIcon = Resources.Load(path, typeof(Sprite)) as Sprite;
-        param.renCount = num.ToString();
+        param.resCount = num.ToString();
         resAnim.GetComponent<GetResAnim>().Init(param);
         // SetParent keeps world scale by default, so local position and scale are reset right
         // after.
@@ -651,16 +651,16 @@ static class Saver
     /// 播放提示文字动画
     /// </summary>
     /// <param name="str"></param>
-    /// <param name="gird"></param>
+    /// <param name="grid"></param>
     /// <returns></returns>
-    public static void GetTipsPlane(string str, Transform gird)
+    public static void GetTipsPlane(string str, Transform grid)
     {
         //实例化获得动画
         var resAnim = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Animation/GetResAnim")) as GameObject;
         var param = new GetResAnimArgs();
         param.tipsInfo = str;
         resAnim.GetComponent<GetResAnim>().Init(param);
-        resAnim.transform.SetParent(gird);
+        resAnim.transform.SetParent(grid);
         resAnim.transform.localPosition = new Vector3(0, 50, 0);
         resAnim.transform.localScale = Vector3.one;
         // Same 1-second lifetime as GetResAnim; only the tip text is set, no icon.

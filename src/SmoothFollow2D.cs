@@ -45,10 +45,10 @@ public class SmoothFollow2D : View
         if (target)
         {
             // The viewport z keeps the conversion below at the target's depth.
-            Vector3 newPos = GetComponent<Camera>().WorldToViewportPoint(target.position);
+            Vector3 viewportPos = GetComponent<Camera>().WorldToViewportPoint(target.position);
             // The offset that would put the target at viewport point `position`, e.g. (0.3, 0.5)
             // is 30% from the left edge, vertically centred.
-            Vector3 delta = target.position - GetComponent<Camera>().ViewportToWorldPoint(new Vector3(position.x, position.y, newPos.z));
+            Vector3 delta = target.position - GetComponent<Camera>().ViewportToWorldPoint(new Vector3(position.x, position.y, viewportPos.z));
             Vector3 destination = transform.position + delta;
 
             // With a smooth time of 0, the camera snaps to the destination each frame.
@@ -143,8 +143,8 @@ public class SmoothFollow2D : View
         {
             case "E_GetTargetPos":
                 // A payload that is not a GameObject becomes null and fails in GetTargetPos.
-                var dele = data as GameObject;
-                GetTargetPos(dele);
+                var targetObj = data as GameObject;
+                GetTargetPos(targetObj);
                 break;
         }
     }

@@ -165,8 +165,8 @@ public class StaticData : Singleton<StaticData>
 
             int id = DataTools.GetLevelID(i);
             int oneStarTime = DataTools.GetLevelOneStarTime(i);
-            int towStarTime = DataTools.GetLevelTowStarTime(i);
-            int shreeStarTime = DataTools.GetLevelShreeStarTime(i);
+            int twoStarTime = DataTools.GetLevelTwoStarTime(i);
+            int threeStarTime = DataTools.GetLevelThreeStarTime(i);
             int levelLength = DataTools.GetLevelLength(i);
             int awardGem = DataTools.GetAwardGem(i);
 
@@ -174,8 +174,8 @@ public class StaticData : Singleton<StaticData>
             {
                 id = id,
                 oneStarTime = oneStarTime,
-                towStarTime = towStarTime,
-                shreeStarTime = shreeStarTime,
+                twoStarTime = twoStarTime,
+                threeStarTime = threeStarTime,
                 levelLength = levelLength,
                 awardGem = awardGem
             });
@@ -203,10 +203,10 @@ public class StaticData : Singleton<StaticData>
                 continue;
 
             int id = DataTools.GetAchieveID(i);
-            string name = DataTools.GetchieveName(i);
-            string info = DataTools.GetchieveInfo(i);
-            string goal = DataTools.GetchieveGoal(i);
-            string award = DataTools.GetchieveAward(i);
+            string name = DataTools.GetAchieveName(i);
+            string info = DataTools.GetAchieveInfo(i);
+            string goal = DataTools.GetAchieveGoal(i);
+            string award = DataTools.GetAchieveAward(i);
 
             m_AchieveInfo.Add(id, new AchieveInfo()
             {

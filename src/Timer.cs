@@ -8,7 +8,7 @@ using System.Text;
 public class Timer : Singleton<Timer>
 {
     private long m_GameTime;
-    private long tpmeTime;
+    private long firstRunTime;
     // 网络时间服务地址（检视面板可改）
     public string timeUrl = "https://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=2";
 	
@@ -26,10 +26,10 @@ public class Timer : Singleton<Timer>
 		//计算当前时间和上次記录时间相差多少天，超过一天或签到满七次时重置签到次数
 		if (m_GameTime >= long.Parse(Saver.GetUpdateTime()))
 		{
-			long cha = m_GameTime - long.Parse(Saver.GetUpdateTime());
-			// Whole days past the stored boundary. For example, cha = 90000 gives num = 1.
-			long num = cha / 24 /60 / 60;
-			if (num > 0 || Saver.GetSignIn() == 7)
+			long elapsed = m_GameTime - long.Parse(Saver.GetUpdateTime());
+			// Whole days past the stored boundary. For example, elapsed = 90000 gives days = 1.
+			long days = elapsed / 24 /60 / 60;
+			if (days > 0 || Saver.GetSignIn() == 7)
 			{
 				Saver.SetSignIn(0);
 			}
@@ -38,10 +38,10 @@ public class Timer : Singleton<Timer>
             Saver.SetSignIsTime("true");
             //游戏天数+1
             Saver.SetGameDays(Saver.GetGameDays() + 1);
-			// Moves the boundary forward by num+1 days, keeping its time of day and putting it
+			// Moves the boundary forward by days+1 days, keeping its time of day and putting it
 			// after now. For example, boundary B with now B+90000 gives a new boundary of
 			// B+172800.
-			Saver.SetUpdateTime((long.Parse(Saver.GetUpdateTime()) + 60 * 60 * 24 * (num + 1)).ToString());
+			Saver.SetUpdateTime((long.Parse(Saver.GetUpdateTime()) + 60 * 60 * 24 * (days + 1)).ToString());
 		}
 		StartCoroutine(RegisterTime());
 
@@ -50,14 +50,14 @@ public class Timer : Singleton<Timer>
         {
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
-                tpmeTime = Saver.GetNowTime();
+                firstRunTime = Saver.GetNowTime();
             }
             else
             {
-                tpmeTime = m_GameTime;
+                firstRunTime = m_GameTime;
             }
             // The gift unlocks 24 hours (86400 s) after the first-run time.
-            PlayerPrefs.SetString("giftCountDown", (tpmeTime + 86400).ToString());
+            PlayerPrefs.SetString("giftCountDown", (firstRunTime + 86400).ToString());
         }
         if(m_GameTime >= long.Parse(PlayerPrefs.GetString("giftCountDown")))
         {
@@ -73,12 +73,12 @@ public class Timer : Singleton<Timer>
     {
         string str = this.GetWebClient(timeUrl);        
         // The reply must contain '=' followed by at least 10 digits of Unix seconds.
-        string[] chip1 = str.Split('=');  
-        if (chip1.Length < 2 || chip1[1].Length < 10)
+        string[] parts = str.Split('=');  
+        if (parts.Length < 2 || parts[1].Length < 10)
         {
             throw new FormatException("Unexpected time service response.");
         }
-        string time = chip1[1].Substring(0,10);
+        string time = parts[1].Substring(0,10);
         long seconds;
         if (!long.TryParse(time, System.Globalization.NumberStyles.None, System.Globalization.CultureInfo.InvariantCulture, out seconds))
         {
@@ -90,10 +90,10 @@ public class Timer : Singleton<Timer>
 	private string GetWebClient(string url)    
     {
 		string htmlCode = string.Empty;
-		using WebClient myWebClent = new WebClient();  
-		Stream myStream = myWebClent.OpenRead(url);  
-		using StreamReader sr = new StreamReader(myStream, Encoding.GetEncoding("utf-8"));  
-		htmlCode = sr.ReadToEnd();  
+		using WebClient webClient = new WebClient();  
+		Stream myStream = webClient.OpenRead(url);  
+		using StreamReader reader = new StreamReader(myStream, Encoding.GetEncoding("utf-8"));  
+		htmlCode = reader.ReadToEnd();  
 		myStream.Close();  
 		return htmlCode;
     }

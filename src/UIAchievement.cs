@@ -18,20 +18,20 @@ public class UIAchievement : View
         SendEvent(Consts.E_UIAchievement);
     }
 
-    public void LoadingAhcieve()
+    public void LoadingAchieve()
     {
         for (int i = 0; i < Singleton<Game>.Instance.StaticData.AchieveInfo.Count; i++)
         {
             // load AchievePre
-            GameObject achieveOne = Instantiate(Resources.Load("Prefabs/OBJ/AchievePre",typeof(GameObject))) as GameObject;
-            Achieve achieveTwo = new Achieve();
-            achieveTwo.achieveIndex = i;
-            achieveTwo.Progress = Saver.GetAchieveProgress(i);
-            achieveTwo.LvProgress = Saver.GetAchieveLvProgress(i);
-            achieveOne.GetComponent<AchievePreUI>().Init(achieveTwo);
-            achieveOne.transform.SetParent(grid);
-            achieveOne.transform.localPosition = Vector2.zero;
-            achieveOne.transform.localScale = Vector2.one;
+            GameObject achieveItem = Instantiate(Resources.Load("Prefabs/OBJ/AchievePre",typeof(GameObject))) as GameObject;
+            Achieve achieve = new Achieve();
+            achieve.achieveIndex = i;
+            achieve.Progress = Saver.GetAchieveProgress(i);
+            achieve.LvProgress = Saver.GetAchieveLvProgress(i);
+            achieveItem.GetComponent<AchievePreUI>().Init(achieve);
+            achieveItem.transform.SetParent(grid);
+            achieveItem.transform.localPosition = Vector2.zero;
+            achieveItem.transform.localScale = Vector2.one;
         }
     }
 
@@ -45,7 +45,7 @@ public class UIAchievement : View
 
     public void Show()
     {
-        LoadingAhcieve();
+        LoadingAchieve();
         this.gameObject.SetActive(true);
     }
     public void Hide()
@@ -91,31 +91,31 @@ public class UIAchievement : View
             case Consts.E_GetAchieve:
 			Singleton<Game>.Instance.Sound.PlayEffect("button");
 
-                int get = (int)data;
+                int achieveIndex = (int)data;
 
-                string award = Singleton<Game>.Instance.StaticData.AchieveInfo[get+1].award;
-                string[] temp = award.Split('_');
+                string award = Singleton<Game>.Instance.StaticData.AchieveInfo[achieveIndex+1].award;
+                string[] awards = award.Split('_');
                 GameObject AniGameObject = Instantiate(Resources.Load("Prefabs/Animation/GetResAnim")) as GameObject;
                 GetResAnimArgs args = new GetResAnimArgs();
                 args.img_resIcon =Resources.Load("Res/UI/coin",typeof(Sprite)) as Sprite;
                 // 三个开0-2
-                args.renCount = temp[Saver.GetAchieveLvProgress(get)];
+                args.resCount = awards[Saver.GetAchieveLvProgress(achieveIndex)];
                 AniGameObject.GetComponent<GetResAnim>().Init(args);
                 AniGameObject.transform.SetParent(this.gameObject.transform);
                 AniGameObject.transform.localPosition = new Vector3(0,50,0);
                 AniGameObject.transform.localScale = Vector3.one;
                 Destroy(AniGameObject,1f);
 
-                Saver.SetDiams(Saver.GetDiams()+int.Parse(temp[Saver.GetAchieveLvProgress(get)])); 
+                Saver.SetDiams(Saver.GetDiams()+int.Parse(awards[Saver.GetAchieveLvProgress(achieveIndex)])); 
 
                 // 领取奖励 提升下次奖励
-                Saver.SetAchieveLvProgress(get,Saver.GetAchieveLvProgress(get)+1);
+                Saver.SetAchieveLvProgress(achieveIndex,Saver.GetAchieveLvProgress(achieveIndex)+1);
 
                 RemoveAllItems();
-                LoadingAhcieve();
+                LoadingAchieve();
                 SendEvent("E_UpdataCions");
                 SendEvent("E_AchieveTips");
-                Debug.Log("Is get Achievement :" + get);
+                Debug.Log("Is get Achievement :" + achieveIndex);
 
                 
                 break;

@@ -9,11 +9,11 @@ public class UILoading : View {
     {
         get { return "V_UILoading"; }
     }
-    float startFadingTimep;
+    float backPressCount;
     public Transform rrgLogo;
     private bool fading;
     private float time;
-    private float al = 1f;
+    private float alpha = 1f;
     private float fadingSpeed = 1f;
 	// Use this for initialization
 	void Awake () {
@@ -30,16 +30,16 @@ public class UILoading : View {
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
-                if (startFadingTimep == 0)
+                if (backPressCount == 0)
                 {
                     tips.SetActive(true);
-                    startFadingTimep++;
+                    backPressCount++;
                     fading = true;
                 }
                 else
                 {
                     tips.SetActive(false);
-                    startFadingTimep = 0;
+                    backPressCount = 0;
                     time = 0;
                     fading = false;
                     AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -54,7 +54,7 @@ public class UILoading : View {
             if (time >= 3.0f)
             {
                 tips.SetActive(false);
-                startFadingTimep = 0;
+                backPressCount = 0;
                 time = 0;
                 fading = false;
             }
@@ -64,10 +64,10 @@ public class UILoading : View {
     IEnumerator logo()
     {
         yield return new WaitForSecondsRealtime(3.0f);
-        while (al > 0)
+        while (alpha > 0)
         {
-            al -= Time.deltaTime * fadingSpeed;
-            rrgLogo.GetComponent<Image>().color = new Color(255, 255, 255, al);
+            alpha -= Time.deltaTime * fadingSpeed;
+            rrgLogo.GetComponent<Image>().color = new Color(255, 255, 255, alpha);
             yield return new WaitForEndOfFrame();
         }
         rrgLogo.gameObject.SetActive(false);

@@ -91,7 +91,7 @@ public class UIRedeemCode : View
                 GameObject effectPrefab = (GameObject)Instantiate(Resources.Load("Prefabs/Animation/GetResAnim"));
                 GetResAnimArgs animArgs = new GetResAnimArgs();
                 animArgs.img_resIcon = Resources.Load("Res/UI/diamond", typeof(Sprite)) as Sprite;
-                animArgs.renCount = num.ToString();
+                animArgs.resCount = num.ToString();
                 effectPrefab.GetComponent<GetResAnim>().Init(animArgs);
                 effectPrefab.transform.SetParent(gameObject.transform);
                 effectPrefab.transform.localPosition = new Vector3(0, 50, 0);

@@ -51,22 +51,22 @@ public class UIWin : View
         // LevelInfo is indexed at passLevelIndex + 1, while the Saver calls use passLevelIndex
         // itself.
         int funcOneStarTime = Singleton<Game>.Instance.StaticData.LevelInfo[passLevelIndex + 1].oneStarTime;
-        int funcTowStarTime = Singleton<Game>.Instance.StaticData.LevelInfo[passLevelIndex + 1].towStarTime;
-        int funcShreeStarTime = Singleton<Game>.Instance.StaticData.LevelInfo[passLevelIndex + 1].shreeStarTime;
+        int funcTwoStarTime = Singleton<Game>.Instance.StaticData.LevelInfo[passLevelIndex + 1].twoStarTime;
+        int funcThreeStarTime = Singleton<Game>.Instance.StaticData.LevelInfo[passLevelIndex + 1].threeStarTime;
         txt_UsedTime.text = ":" + m_GameModel.GameTime + "秒";
-        txt_timeInfo.text = ":" + funcShreeStarTime + "秒";
+        txt_timeInfo.text = ":" + funcThreeStarTime + "秒";
         // The checks run from slowest to fastest, so the last threshold met wins; this assumes
-        // shreeStarTime <= towStarTime <= oneStarTime. With thresholds 60, 40 and 30, a time of 35
+        // threeStarTime <= twoStarTime <= oneStarTime. With thresholds 60, 40 and 30, a time of 35
         // seconds gives 2 stars.
         if (m_GameModel.GameTime <= funcOneStarTime)
         {
             star = 1;
         }
-        if (m_GameModel.GameTime <= funcTowStarTime)
+        if (m_GameModel.GameTime <= funcTwoStarTime)
         {
             star = 2;
         }
-        if (m_GameModel.GameTime <= funcShreeStarTime)
+        if (m_GameModel.GameTime <= funcThreeStarTime)
         {
             star = 3;
         }
@@ -182,9 +182,9 @@ public class UIWin : View
                 txt_goidsNum.gameObject.SetActive(true);
                 // The coin gain is the current balance minus the TempGolds value kept in
                 // PlayerPrefs, and it is also added to the progress of achievement 5.
-                int golrdsAward = Saver.GetGolds() - PlayerPrefs.GetInt("TempGolds");
-                txt_goidsNum.text = golrdsAward.ToString();
-                Saver.SetAchieveProgress(5, Saver.GetAchieveProgress(5) + golrdsAward);
+                int goldsAward = Saver.GetGolds() - PlayerPrefs.GetInt("TempGolds");
+                txt_goidsNum.text = goldsAward.ToString();
+                Saver.SetAchieveProgress(5, Saver.GetAchieveProgress(5) + goldsAward);
                 txt_goidsNum.GetComponent<Text>().DOFade(0, 0.5f).From().SetDelay(delay).SetUpdate(true);
                 txt_goidsNum.transform.localScale = new Vector3(5, 5, 5);
                 txt_goidsNum.transform.DOScale(new Vector2(0.9f, 0.9f), 0.2f).SetEase(Ease.InOutSine).SetDelay(delay).SetUpdate(true);

@@ -22,7 +22,7 @@ public class Upgrade : View
     /// <summary>
     /// Per-part inputs passed to Saver.UpgradePrice with the current level to get the next price.
     /// </summary>
-    int fuelData, enhineData, wheelData, suspensionData;
+    int fuelData, engineData, wheelData, suspensionData;
     public GameObject[] upgradeBtns;
     public Image car;
     public Slider[] slider_Lv;
@@ -163,7 +163,7 @@ public class Upgrade : View
         maxSuspensionLv = Singleton<Game>.Instance.StaticData.CarInfo[id + 1].maxSuspensionLv;
         maxWheelLv = Singleton<Game>.Instance.StaticData.CarInfo[id + 1].maxWheelLv;
         fuelData = Singleton<Game>.Instance.StaticData.CarInfo[id + 1].fuelData;
-        enhineData = Singleton<Game>.Instance.StaticData.CarInfo[id + 1].engineData;
+        engineData = Singleton<Game>.Instance.StaticData.CarInfo[id + 1].engineData;
         wheelData = Singleton<Game>.Instance.StaticData.CarInfo[id + 1].wheelData;
         suspensionData = Singleton<Game>.Instance.StaticData.CarInfo[id + 1].suspensionData;
 
@@ -226,7 +226,7 @@ public class Upgrade : View
             CarLvInfo();
             //油箱,发动机,轮子，悬架系统的价格
             if (Engine < maxEngineLv)
-                priceTorqueTXT.text = Saver.UpgradePrice(Engine, enhineData).ToString();
+                priceTorqueTXT.text = Saver.UpgradePrice(Engine, engineData).ToString();
             else
                 priceTorqueTXT.text = "满级";
 
@@ -323,20 +323,20 @@ public class Upgrade : View
         // At the cap, only a sound plays and nothing is charged.
         if (Engine < maxEngineLv)
         {
-            if (Saver.GetGolds() >= Saver.UpgradePrice(Engine, enhineData))
+            if (Saver.GetGolds() >= Saver.UpgradePrice(Engine, engineData))
             {
                 Singleton<Game>.Instance.Sound.PlayEffect("upgrade");
                 icon_Torque.transform.DOScale(1.1f, 0.2f).SetLoops(2, LoopType.Yoyo);
                 StartCoroutine(UpgradeAnimation(2));
                 // The price is read at the current level before the increment. Swapping these two
                 // lines would charge the next level's price.
-                Saver.SetGolds(Saver.GetGolds() - Saver.UpgradePrice(Engine, enhineData));
+                Saver.SetGolds(Saver.GetGolds() - Saver.UpgradePrice(Engine, engineData));
                 Engine++;        
                 Saver.SetEngineLv(id, Engine);
                 CoinsTXT.text = Saver.scienceNum(Saver.GetGolds());
                 TorqueTXT.text = Engine + " / " + maxEngineLv;
                 if (Engine < maxEngineLv)
-                    priceTorqueTXT.text = Saver.UpgradePrice(Engine, enhineData).ToString();
+                    priceTorqueTXT.text = Saver.UpgradePrice(Engine, engineData).ToString();
                 else
                     priceTorqueTXT.text = "满级";
                 slider_Lv[1].value = Engine;
@@ -573,7 +573,7 @@ public class Upgrade : View
                         {
                             btn_Upgrade.gameObject.SetActive(true);
                             txt_Info.text = "改进引擎部件提高功率。提升车辆的马达以及速度！";
-                            txt_Price.text = Saver.UpgradePrice(Engine, enhineData).ToString();
+                            txt_Price.text = Saver.UpgradePrice(Engine, engineData).ToString();
                             btn_Upgrade.onClick.RemoveAllListeners();
                             btn_Upgrade.onClick.AddListener(delegate { EngineUpgrade(); });
                         }
