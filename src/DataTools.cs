@@ -67,11 +67,9 @@ public class DataTools
     {
         Dictionary<string, Dictionary<string, string>> dic = new Dictionary<string, Dictionary<string, string>>();
 
-        string data = string.Empty;
-
         //使用Unity的Resources.Load(必须在项目的Resources目录下)来读入数据表
         TextAsset ta = Resources.Load("Data/" + sName, typeof(TextAsset)) as TextAsset;
-        data = ta.ToString();
+        string data = ta.ToString();
 
         // Lines are split on '\n' only, so a CRLF file leaves '\r' on the last cell. int.Parse and
         // float.Parse accept it as trailing white space, but a string in the last column keeps it.

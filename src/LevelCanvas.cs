@@ -128,7 +128,7 @@ public class LevelCanvas : View
         CarPrefabs.transform.localPosition = Vector2.zero;
         // The first child is the body whose x drives distance and whose position is used for a
         // respawn.
-        player = CarPrefabs.transform.GetChild(0).transform;
+        player = CarPrefabs.transform.GetChild(0);
         carController = CarPrefabs.transform.GetChild(0).GetComponent<NewCarController>();
         SendEvent("E_GetTargetPos", CarPrefabs);
     }

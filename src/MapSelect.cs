@@ -88,8 +88,7 @@ public class MapSelect : View
                         lightPrint.transform.SetParent(ItemType_obj[i].transform);
                         lightPrint.transform.localPosition = new Vector3(0, -24, 0);
                         lightPrint.transform.localScale = new Vector3(65, 65, 65);
-                        int initialNum = i;
-                        StartCoroutine(LockAnimation(initialNum));
+                        StartCoroutine(LockAnimation(i));
                         // 1.2 seconds matches the coroutine's 0.7 + 0.5 second waits, so the
                         // effect lasts until the button is enabled.
                         Destroy(lightPrint, 1.2f);

@@ -191,9 +191,8 @@ public class MenuTools : View
         img_Icon.overrideSprite =   Resources.Load("Res/GiftUI/Gift"+giftId,typeof(Sprite)) as Sprite;
         btn_getGift.GetComponent<Button>().enabled = true;
 
-        int _giftId = giftId;
         btn_getGift.GetComponent<Button>().onClick.RemoveAllListeners();
-        btn_getGift.GetComponent<Button>().onClick.AddListener(()=>{GetGift(_giftId);});
+        btn_getGift.GetComponent<Button>().onClick.AddListener(()=>{GetGift(giftId);});
     }
 
     void GetGift(int giftId)

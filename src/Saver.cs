@@ -496,11 +496,9 @@ static class Saver
     /// <returns></returns>
     public static int GetBuyGoldsNum(int id)
     {
-        int num = 0;
         // Base grows 100 per level reached: progress -1 gives 2400, progress 4 gives 2900; the
         // product is floored, e.g. 2400 × 2 = 4800.
-        num = (int)Mathf.Floor((2500 + GetLevelProgress() * 100) * Singleton<Game>.Instance.StaticData.ShopInfo[id].buyGoldsNum);
-        return num;
+        return (int)Mathf.Floor((2500 + GetLevelProgress() * 100) * Singleton<Game>.Instance.StaticData.ShopInfo[id].buyGoldsNum);
     }
     /// <summary>
     /// 获取免费获得金币
@@ -508,11 +506,9 @@ static class Saver
     /// <returns></returns>
     public static int GetFreeGoldsNum(int id)
     {
-        int num = 0;
         // Same shape as the paid amount but with a smaller base: progress -1 gives 1400, each
         // level adds 50.
-        num = (int)Mathf.Floor((1450 + GetLevelProgress() * 50) * Singleton<Game>.Instance.StaticData.ShopInfo[id].freeGoldsNum);
-        return num;
+        return (int)Mathf.Floor((1450 + GetLevelProgress() * 50) * Singleton<Game>.Instance.StaticData.ShopInfo[id].freeGoldsNum);
     }
     #endregion
 
@@ -526,8 +522,7 @@ static class Saver
     {
         // Parses the string built by GetTimeStamp, so both share one format: whole seconds since
         // 1970-01-01 UTC.
-        long l = long.Parse(GetTimeStamp());
-        return l;
+        return long.Parse(GetTimeStamp());
     }
 
     /// <summary>
@@ -572,10 +567,7 @@ static class Saver
     /// <returns></returns>
     public static string scienceNum(int num)
     {
-        string n = string.Empty;
-
-        n = num.ToString();
-        return n;
+        return num.ToString();
     }
 
     /// <summary>

@@ -37,7 +37,7 @@ public class SmoothFollow2D : View
     {
         // Follows the first child, not the object passed in, so that object must have at least one
         // child.
-        this.target = (Transform)targetObj.transform.GetChild(0);
+        this.target = targetObj.transform.GetChild(0);
     }
 
     void Update()

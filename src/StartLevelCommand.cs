@@ -13,7 +13,6 @@ class StartLevelCommand : Controller {
 
         GameModel game = GetModel<GameModel>(); // 实例游戏
         game.StartLevel(args.LevelIndex); // 开始关卡
-        LevelModel level = GetModel<LevelModel>(); // 实例关卡实体
 
         // 暂存金币和钻石，记录所选车辆，然后加载游戏场景
         PlayerPrefs.SetInt("TempGolds", Saver.GetGolds());

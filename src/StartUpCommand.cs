@@ -19,7 +19,6 @@ class StartUpCommand : Controller {
 
         // 初始化游戏
         GameModel game = GetModel<GameModel>(); 
-        LevelModel level = GetModel<LevelModel>(); 
         game.Initialize();
         
         // Only the exact string "true" counts as a first run. It skips the start scene and sends

@@ -89,11 +89,10 @@ public class Timer : Singleton<Timer>
 	
 	private string GetWebClient(string url)    
     {
-		string htmlCode = string.Empty;
 		using WebClient webClient = new WebClient();  
 		Stream myStream = webClient.OpenRead(url);  
 		using StreamReader reader = new StreamReader(myStream, Encoding.GetEncoding("utf-8"));  
-		htmlCode = reader.ReadToEnd();  
+		string htmlCode = reader.ReadToEnd();  
 		myStream.Close();  
 		return htmlCode;
     }

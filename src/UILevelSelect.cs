@@ -24,7 +24,7 @@ public class UILevelSelect : View
         for (int i = 0; i < 12; i++)
         {
             int currentLevelIndex = i + 12 * MapId;
-            GameObject levelInstance = (GameObject)Instantiate(LevelPre);
+            GameObject levelInstance = Instantiate(LevelPre);
             LevelPre level = new LevelPre();
             level.LevelID = currentLevelIndex;
             bool bEnable = i + 12 * MapId <= m_GameModel.LevelProgress + 1;

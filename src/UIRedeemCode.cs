@@ -15,7 +15,7 @@ public class UIRedeemCode : View
     {
         if (redeemCode == null || redeemCode == string.Empty)
         {
-            Saver.GetTipsPlane("输入不能为空",base.transform);
+            Saver.GetTipsPlane("输入不能为空",transform);
             return;
         }
         if (PlayerPrefs.GetString("TempRedeemCode") == redeemCode)

@@ -31,7 +31,7 @@ public class UIShop : View
                 for (int i = 0; i < 4; i++)
                 {
                     int num = i + 1;
-                    GameObject itemPrefab = (GameObject)Instantiate(buyItem);
+                    GameObject itemPrefab = Instantiate(buyItem);
                     itemPrefab.GetComponent<BuyItem>().Img_GetCionsIcon.overrideSprite = Resources.Load("Res/ShopUI/shop_gold_" + i, typeof(Sprite)) as Sprite;
                     itemPrefab.GetComponent<BuyItem>().Btn_Buy.GetComponent<Image>().overrideSprite = Resources.Load("Res/ShopUI/bt_buy2", typeof(Sprite)) as Sprite;
                     itemPrefab.GetComponent<BuyItem>().Btn_Buy.GetComponent<Button>().onClick.RemoveAllListeners();
@@ -58,7 +58,7 @@ public class UIShop : View
                 for (int i = 0; i < 4; i++)
                 {
                     int num = i + 1;
-                    GameObject itemPrefab = (GameObject)Instantiate(buyItem);
+                    GameObject itemPrefab = Instantiate(buyItem);
                     itemPrefab.GetComponent<BuyItem>().Img_GetCionsIcon.overrideSprite = Resources.Load("Res/ShopUI/shop_gem_" + i, typeof(Sprite)) as Sprite;
                     itemPrefab.GetComponent<BuyItem>().Btn_Buy.GetComponent<Image>().overrideSprite = Resources.Load("Res/ShopUI/bt_buy2", typeof(Sprite)) as Sprite;
                     itemPrefab.GetComponent<BuyItem>().Btn_Buy.GetComponent<Button>().onClick.RemoveAllListeners();
@@ -94,7 +94,7 @@ public class UIShop : View
                 int buyGolds = Saver.GetBuyGoldsNum(num);
                 int freeGolds = Saver.GetFreeGoldsNum(num);
                 int price = Singleton<Game>.Instance.StaticData.ShopInfo[num].buyGoldsPrice;
-                productId = (num).ToString();
+                productId = num.ToString();
                 productName = buyGolds + "金币";
                 if (freeGolds <= 0)
                 {
@@ -137,10 +137,9 @@ public class UIShop : View
             case 4:
                 int buyNum = Saver.GetBuyGoldsNum(payKey);
                 int freeNum = Saver.GetFreeGoldsNum(payKey);
-                int price = Singleton<Game>.Instance.StaticData.ShopInfo[payKey].buyGoldsPrice;
                 int num = buyNum + freeNum;
                 string resPath = "Res/UI/coin";
-                Saver.GetResAnim(resPath, num, base.gameObject.transform);
+                Saver.GetResAnim(resPath, num, gameObject.transform);
                 Saver.SetGolds(Saver.GetGolds() + num);
                 SendEvent("E_UpdataCions", null);
                 break;
@@ -150,10 +149,9 @@ public class UIShop : View
             case 8:
                 int buyNum2 = Singleton<Game>.Instance.StaticData.ShopInfo[payKey - 4].buyDiamsNum;
                 int freeNum2 = Singleton<Game>.Instance.StaticData.ShopInfo[payKey - 4].freeDiamsNum;
-                int price2 = Singleton<Game>.Instance.StaticData.ShopInfo[payKey - 4].buyDiamsPrice;
                 int num2 = buyNum2 + freeNum2;
                 string resPath2 = "Res/UI/diamond";
-                Saver.GetResAnim(resPath2, num2, base.gameObject.transform);
+                Saver.GetResAnim(resPath2, num2, gameObject.transform);
                 Saver.SetDiams(Saver.GetDiams() + num2);
                 SendEvent("E_UpdataCions", null);
                 break;

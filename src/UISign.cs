@@ -42,7 +42,7 @@ public class UISign : View
 			args.tipsInfo = "点击广告才能获得奖励哦";
 			obj.GetComponent<GetResAnim>().Init(args);
 			obj.transform.SetParent(gameObject.transform);
-			obj.transform.localPosition = new Vector3(0,50,0); ;
+			obj.transform.localPosition = new Vector3(0,50,0);
 			obj.transform.localScale = Vector3.one;
             Destroy(obj, 2f);
         }
