@@ -109,17 +109,17 @@ public class LevelCanvas : View
         // The last argument picks the upgrade parameter. Engine level drives mass, power, top
         // speed and boost, wheel level drives friction and bounciness, and suspension level drives
         // rotation, damping and frequency.
-        cia.carMass = Saver.UpgradeFormula(defaultCarMass, enginelevel, 1);
-        cia.wheelFriction = Saver.UpgradeFormula(defaultWheelFriction, wheelLevel, 2);
-        cia.wheelBounciness = Saver.UpgradeFormula(defaultWheelBounciness, wheelLevel, 3);
-        cia.motorPower = Saver.UpgradeFormula(defaultMotorPower, enginelevel, 4);
-        cia.maxSpeed = Saver.UpgradeFormula(defaultMaxSpeed, enginelevel, 5);
-        cia.speedUp = Saver.UpgradeFormula(defaultSpeedUp, enginelevel, 6);
-        cia.rotateForce = Saver.UpgradeFormula(defaultRotateForce, suspensionLevel, 9);
-        cia.dampingRatio = Saver.UpgradeFormula(defaultDampingRatio, suspensionLevel, 7);
-        cia.frequency = Saver.UpgradeFormula(defaultFrequency, suspensionLevel, 8);
+        cia.carMass = Saver.UpgradeFormula(defaultCarMass, enginelevel, Consts.massParam);
+        cia.wheelFriction = Saver.UpgradeFormula(defaultWheelFriction, wheelLevel, Consts.wheelFrictionParam);
+        cia.wheelBounciness = Saver.UpgradeFormula(defaultWheelBounciness, wheelLevel, Consts.wheelBouncinessParam);
+        cia.motorPower = Saver.UpgradeFormula(defaultMotorPower, enginelevel, Consts.motorPowerParam);
+        cia.maxSpeed = Saver.UpgradeFormula(defaultMaxSpeed, enginelevel, Consts.maxSpeedParam);
+        cia.speedUp = Saver.UpgradeFormula(defaultSpeedUp, enginelevel, Consts.speedUpParam);
+        cia.rotateForce = Saver.UpgradeFormula(defaultRotateForce, suspensionLevel, Consts.rotateForceParam);
+        cia.dampingRatio = Saver.UpgradeFormula(defaultDampingRatio, suspensionLevel, Consts.dampingRatioParam);
+        cia.frequency = Saver.UpgradeFormula(defaultFrequency, suspensionLevel, Consts.frequencyParam);
         // The centre-of-mass offset grows linearly with suspension level, and level 0 gives 0.
-        cia.centerOfMass = Game.Instance.StaticData.UpgradeInfo[11].parameter * suspensionLevel;
+        cia.centerOfMass = Game.Instance.StaticData.UpgradeInfo[Consts.centerOfMassParam].parameter * suspensionLevel;
 
         CarPrefabs.GetComponentInChildren<NewCarController>().Init(cia);
         // The car is placed at StartPoint's origin, so a respawn only has to move StartPoint
@@ -351,7 +351,7 @@ public class LevelCanvas : View
         int FuelLevel = Saver.GetFuelLv(Saver.GetSelect("CarSelect"));
         // Fuel is base × (1 + parameter × level), rounded down. A base of 30 with parameter 0.1 at
         // level 2 gives 36.
-        FuelTime = Mathf.Floor(baseFuelTime + baseFuelTime*Game.Instance.StaticData.UpgradeInfo[10].parameter * FuelLevel);
+        FuelTime = Mathf.Floor(baseFuelTime + baseFuelTime*Game.Instance.StaticData.UpgradeInfo[Consts.fuelTimeParam].parameter * FuelLevel);
         FuelSlider.maxValue = FuelTime;
         FuelSlider.value = FuelTime;
         FuelTXT.text = FuelTime.ToString();
@@ -554,14 +554,14 @@ public class LevelCanvas : View
                 if (jumpTime >= 3) //飞越三次及以上
                 {
                     AwardInfoTXT.text = "大飞跃奖励";
-                    AwardNumTXT.text = "+ " + (jumpTime * 25 * 2).ToString();
-                    AddCoin(jumpTime * 25 * 2);
+                    AwardNumTXT.text = "+ " + (jumpTime * Consts.JumpAward * 2).ToString();
+                    AddCoin(jumpTime * Consts.JumpAward * 2);
                 }
                 else
                 {
                     AwardInfoTXT.text = "飞跃奖励";
-                    AwardNumTXT.text = "+ " + (jumpTime * 25).ToString();
-                    AddCoin(jumpTime * 25);
+                    AwardNumTXT.text = "+ " + (jumpTime * Consts.JumpAward).ToString();
+                    AddCoin(jumpTime * Consts.JumpAward);
                 }
                 coinAwardedBox.SetActive(true);
                 StartCoroutine(Awardfalse());

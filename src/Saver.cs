@@ -544,7 +544,7 @@ static class Saver
     {
         // Key spelling "FixedUndateTime" must stay as is for existing saves; the default uses the
         // same seconds format, so it parses like a stored value.
-        return PlayerPrefs.GetString("FixedUndateTime", "1514736000");
+        return PlayerPrefs.GetString("FixedUndateTime", Consts.initialTime.ToString());
     }
 
     /// <summary>
