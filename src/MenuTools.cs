@@ -374,15 +374,15 @@ public class MenuTools : View
                 return;
 
             Debug.Log("---------------------good Comment Award  :" + commentBack);
-            GameObject AniGameObject5 = Instantiate(Resources.Load("Prefabs/Animation/GetAnimation")) as GameObject;
-            GetAnimationArgs args5 = new GetAnimationArgs();
-            args5.img_coins = Resources.Load("Res/ShopUI/shop_gem_2", typeof(Sprite)) as Sprite;
-            args5.num = 100.ToString();
-            AniGameObject5.GetComponent<GetAnimation>().Init(args5);
-            AniGameObject5.transform.SetParent(this.gameObject.transform);
-            AniGameObject5.transform.localPosition = Vector3.zero;
-            AniGameObject5.transform.localScale = Vector3.one;
-            Destroy(AniGameObject5, 1.5f);
+            GameObject AniGameObject = Instantiate(Resources.Load("Prefabs/Animation/GetAnimation")) as GameObject;
+            GetAnimationArgs args = new GetAnimationArgs();
+            args.img_coins = Resources.Load("Res/ShopUI/shop_gem_2", typeof(Sprite)) as Sprite;
+            args.num = 100.ToString();
+            AniGameObject.GetComponent<GetAnimation>().Init(args);
+            AniGameObject.transform.SetParent(this.gameObject.transform);
+            AniGameObject.transform.localPosition = Vector3.zero;
+            AniGameObject.transform.localScale = Vector3.one;
+            Destroy(AniGameObject, 1.5f);
 
             Saver.SetDiams(Saver.GetDiams() + 100);
             SendEvent("E_UpdataCions");
